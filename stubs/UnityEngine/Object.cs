@@ -1,0 +1,351 @@
+// Stand-in for the Unity engine's object model (UnityEngine): Object with Unity's null for destroyed
+// objects, GameObject, Component, Behaviour, MonoBehaviour and the inspector attributes. The
+// lifecycle, messages and scenes behind them are in Engine.cs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public partial class Object
+    {
+        internal bool destroyed;
+        internal readonly long id = Engine.NextId();
+        string objectName = "";
+
+        public virtual string name { get => objectName; set => objectName = value ?? ""; }
+
+        public int GetInstanceID() => (int)id;
+
+        internal static bool IsNull(Object o) => (object)o == null || o.destroyed;
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            return an || bn ? an && bn : ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        public override bool Equals(object o) => o is Object other ? this == other : o == null && destroyed;
+
+        public override int GetHashCode() => id.GetHashCode();
+
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+
+        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
+
+        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
+
+        public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
+
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null, null);
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)Engine.Instantiate(original, position, rotation, null);
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
+            (T)Engine.Instantiate(original, null, null, parent);
+
+        public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null, null);
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
+            Engine.Instantiate(original, position, rotation, null);
+
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+
+        public static Object[] FindObjectsOfType(Type type) =>
+            Engine.LiveObjects().Where(g => g.activeInHierarchy)
+                .SelectMany(g => type == typeof(GameObject) ? new Object[] { g } : g.components.Where(type.IsInstanceOfType).Cast<Object>())
+                .ToArray();
+    }
+
+    public sealed partial class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal SceneData sceneData;
+        bool activeSelfValue = true;
+
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            Engine.Register(this);
+            var t = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
+            t.gameObject = this;
+            this.components.Add(t);
+            foreach (var type in components)
+            {
+                if (type != typeof(RectTransform) && type != typeof(Transform)) AddComponent(type);
+            }
+        }
+
+        public Transform transform => (Transform)components[0];
+
+        public GameObject gameObject => this;
+
+        public bool activeSelf => activeSelfValue;
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (destroyed) return false;
+                for (var t = transform; t != null; t = t.parent)
+                {
+                    if (!t.gameObject.activeSelfValue) return false;
+                }
+                return true;
+            }
+        }
+
+        public SceneManagement.Scene scene => Engine.SceneOf(this)?.Handle ?? default;
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfValue == value || destroyed) return;
+            activeSelfValue = value;
+            Engine.Refresh(this);
+        }
+
+        public bool CompareTag(string value) => tag == value;
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+
+        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+
+        public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
+
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
+
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) =>
+            Engine.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var c = t.gameObject.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default;
+        }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (var t in new[] { required.m_Type0, required.m_Type1 })
+                {
+                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                }
+            }
+            if (type == typeof(RectTransform))
+            {
+                if (transform is RectTransform rect) return rect;
+                var replacement = new RectTransform();
+                replacement.CopyFrom(transform);
+                components[0] = replacement;
+                return replacement;
+            }
+            var component = (Component)Activator.CreateInstance(type, true);
+            component.gameObject = this;
+            components.Add(component);
+            Engine.Added(component);
+            return component;
+        }
+
+        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false, true);
+
+        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true, true);
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options) =>
+            Engine.SendMessage(this, methodName, value, true, options == SendMessageOptions.RequireReceiver);
+
+        public void SendMessage(string methodName, SendMessageOptions options) =>
+            Engine.SendMessage(this, methodName, null, false, options == SendMessageOptions.RequireReceiver);
+
+        public void BroadcastMessage(string methodName) =>
+            Engine.SendMessage(this, methodName, null, false, true, true);
+
+        public static GameObject Find(string name) => Engine.Find(name);
+
+        public static GameObject FindGameObjectWithTag(string tag) =>
+            Engine.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+
+        public static GameObject[] FindGameObjectsWithTag(string tag) =>
+            Engine.LiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+    }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public partial class Component : Object
+    {
+        GameObject owner;
+
+        public GameObject gameObject { get => owner; internal set => owner = value; }
+
+        public Transform transform => owner.transform;
+
+        public string tag { get => owner.tag; set => owner.tag = value; }
+
+        public override string name { get => owner.name; set => owner.name = value; }
+
+        public bool CompareTag(string value) => owner.tag == value;
+
+        public T GetComponent<T>() => owner.GetComponent<T>();
+
+        public Component GetComponent(Type type) => owner.GetComponent(type);
+
+        public Component GetComponent(string type) => owner.GetComponent(type);
+
+        public T[] GetComponents<T>() => owner.GetComponents<T>();
+
+        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
+
+        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
+
+        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
+
+        public void SendMessage(string methodName) => owner.SendMessage(methodName);
+
+        public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
+
+        public void BroadcastMessage(string methodName) => owner.BroadcastMessage(methodName);
+    }
+
+    public partial class Behaviour : Component
+    {
+        internal bool enabledValue = true;
+        internal bool awoken, onEnabled, started;
+
+        public bool enabled
+        {
+            get => enabledValue;
+            set
+            {
+                if (enabledValue == value) return;
+                enabledValue = value;
+                if (gameObject != null) Engine.Refresh(gameObject);
+            }
+        }
+
+        public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
+    }
+
+    public partial class MonoBehaviour : Behaviour
+    {
+        public bool useGUILayout = true;
+
+        public static void print(object message) => Debug.Log(message);
+
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var method = Engine.FindMethod(GetType(), methodName);
+            if (method == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            var args = method.GetParameters().Length == 1 ? new[] { value } : new object[0];
+            return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, args), methodName);
+        }
+
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
+
+        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
+
+        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
+
+        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
+
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
+            Engine.AddInvoke(this, methodName, time, repeatRate);
+
+        public void CancelInvoke() => Engine.CancelInvoke(this, null);
+
+        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
+
+        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : Attribute
+    {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : Attribute
+    {
+        public readonly string tooltip;
+        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : Attribute
+    {
+        public readonly float min, max;
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute { }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
+    }
+}
