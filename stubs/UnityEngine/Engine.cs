@@ -159,6 +159,13 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>The components of that type on live objects, inactive ones included.</summary>
+        public static IEnumerable<T> LiveObjectsWith<T>() => LiveObjects().SelectMany(g => g.GetComponents<T>());
+
+        /// <summary>The loaded scenes, and the objects kept across loads as one more scene.</summary>
+        public static IEnumerable<SceneManagement.Scene> LoadedSceneList() =>
+            new[] { dontDestroy }.Where(d => LiveObjects().Any(g => g.sceneData == d)).Concat(loaded).Select(s => s.Handle).ToList();
+
         public static string PathOf(GameObject g) =>
             g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
 

@@ -27,7 +27,7 @@ namespace UnityEngine
         public override string ToString() => string.Format("({0:F1}, {1:F1})", x, y);
     }
 
-    public struct Vector3
+    public partial struct Vector3
     {
         public float x, y, z;
 
@@ -246,7 +246,7 @@ namespace UnityEngine
         public override string ToString() => string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a);
     }
 
-    public struct Rect
+    public partial struct Rect
     {
         public float x, y, width, height;
 
