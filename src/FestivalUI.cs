@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One-time holiday gift of 3000 coins. It is cleared and saved so it is not offered again.
+/// One-time holiday gift of 3000 coins. It is marked as given and saved so it is not offered again.
 /// </summary>
 public class FestivalUI : MonoBehaviour {
     public Wanring tips;
@@ -24,10 +24,10 @@ public class FestivalUI : MonoBehaviour {
         // Releases the home page's modal lock so its buttons respond again.
         Common.isSetting = false;
 
-        Common.isFestival = false;
+        Common.isFestival = true;
         GameStatus.SetFestivalStatus(Common.isFestival.ToString());
 
-        // Save runs last, so the coins and the cleared flag are persisted together.
+        // Save runs last, so the coins and the given flag are persisted together.
         GameData.Save<PlayerModel>("Player", player);
     }
 
