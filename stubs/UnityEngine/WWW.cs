@@ -1,6 +1,7 @@
-// Stand-in for Unity's WWW and WWWForm (UnityEngine): a real HTTP request through .NET's
-// HttpClient, which honours the http_proxy setting. `yield return www` runs it as a nested
-// coroutine that waits until the request is done (at most 10 seconds), so runs stay deterministic.
+// Stand-in for Unity's WWW and WWWForm (UnityEngine): a real HTTP request through a new .NET
+// HttpClient each, which honours the http_proxy setting (HttpClient.DefaultProxy as it is then).
+// `yield return www` runs it as a nested coroutine that waits until the request is done (at most
+// 10 seconds), so runs stay deterministic.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -11,7 +12,6 @@ namespace UnityEngine
 {
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task request;
         byte[] data = new byte[0];
 
@@ -23,6 +23,7 @@ namespace UnityEngine
         {
             try
             {
+                using (var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
                 using (var response = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields)))
                 {
                     data = await response.Content.ReadAsByteArrayAsync();
