@@ -107,7 +107,7 @@ namespace Example
                 end.transform.localPosition = new Vector3(0, 0, length - 2);
                 Trigger(end, new Vector3(20, 10, 4));
                 end.Add<RoadMove>().index = i;
-                foreach (var (name, z, into) in new[] { ("HoleIn", 300f, true), ("HoleOut", 380f, false) })
+                foreach (var (name, z, into) in new[] { ("HoleIn", 150f, true), ("HoleOut", 230f, false) })
                 {
                     var hole = Obj(name, segment);
                     hole.transform.localPosition = new Vector3(0, 0, z);
@@ -179,18 +179,19 @@ namespace Example
             tips.control1 = Label(g, "Control1", "Tilt or steer to change lanes", false);
             tips.control2 = Label(g, "Control2", "Hold to speed up", false);
             tips.score = Obj("Score", g);
-            tips.lv1 = ScoreLabel("lv1");
-            tips.lv2 = ScoreLabel("lv2");
-            tips.lv3 = ScoreLabel("lv3");
+            tips.lv1 = ScoreLabel("lv1", 0);
+            tips.lv2 = ScoreLabel("lv2", -90);
+            tips.lv3 = ScoreLabel("lv3", -180);
         }
 
-        /// <summary>A floating score label prefab: it rises with its tween and removes itself.</summary>
-        static GameObject ScoreLabel(string name)
+        /// <summary>A floating score label prefab: it rises 200 from y with its tween and removes itself.</summary>
+        static GameObject ScoreLabel(string name, float y)
         {
             var g = Engine.Prefab(Obj(name, (Transform)null));
             g.Add<UILabel>();
             var rise = g.Add<TweenPosition>();
-            rise.to = new Vector3(0, 200, 0);
+            rise.from = new Vector3(0, y, 0);
+            rise.to = new Vector3(0, y + 200, 0);
             rise.duration = 1f;
             g.Add<DestoryObj>().destroyTime = 1f;
             return g;

@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), as UnityUtilities.IAPManager uses it. The store
-// plays Google Play: it lists the configured products (store id: the Google Play id, else the
-// product id) and answers unpaid, so every purchase fails, unless a test's own call to
-// UnityPurchasing.MarkNextPurchasePaid() pays the next one.
+// plays Google Play: a frame after Initialize it lists the configured products (store id: the
+// Google Play id, else the product id); it answers unpaid, so every purchase fails, unless a
+// test's own call to UnityPurchasing.MarkNextPurchasePaid() pays the next one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -123,10 +123,24 @@ namespace UnityEngine.Purchasing
     {
         static bool payNext;
 
+        /// <summary>The store answers a frame later, as the real one answers once it has been reached.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (builder.products.Count == 0) listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-            else listener.OnInitialized(new Store(listener, new ProductCollection(builder.products.ToArray())), null);
+            var answer = new GameObject("UnityPurchasing").AddComponent<Answer>();
+            Object.DontDestroyOnLoad(answer.gameObject);
+            answer.reply = () =>
+            {
+                Object.Destroy(answer.gameObject);
+                if (builder.products.Count == 0) listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+                else listener.OnInitialized(new Store(listener, new ProductCollection(builder.products.ToArray())), null);
+            };
+        }
+
+        class Answer : MonoBehaviour
+        {
+            public Action reply;
+
+            void Start() => reply();
         }
 
         /// <summary>For tests only: the store pays the next purchase instead of declining it.</summary>
