@@ -16,7 +16,7 @@ namespace Example
     {
         public const string Usage =
             "commands: show | click PATH | type PATH TEXT | key NAME | axis NAME VALUE | mouse 1|0 | " +
-            "joystick X Y | joystick end | tilt X | network on|off | run SECONDS | quit";
+            "joystick X Y | joystick end | tilt X | network on|off | ad close | run SECONDS | quit";
 
         /// <summary>Where command answers go (log lines go through Engine.Output).</summary>
         public static Action<string> Print = Console.WriteLine;
@@ -37,6 +37,8 @@ namespace Example
         {
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return true;
+            // The player runs its first frame (every Start) before any input can come.
+            if (Time.frameCount == 0) Engine.Step();
             var rest = line.Trim().Substring(words[0].Length).Trim();
             try
             {
@@ -66,6 +68,9 @@ namespace Example
                         break;
                     case "tilt":
                         Input.SetAcceleration(new Vector3(Number(words[1]), 0, 0));
+                        break;
+                    case "ad":
+                        if (words[1] == "close") GoogleMobileAds.Api.InterstitialAd.CloseOpenAd();
                         break;
                     case "network":
                         Application.internetReachability = words[1] == "off"

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityUtilities;
@@ -31,7 +30,7 @@ namespace Tests
             Assert.True(ADController.Init.IsFullVisible);
             Assert.True(Shown("UI Root/Pause"));
 
-            InterstitialAd.CloseOpenAd();
+            Do("ad close");
             Assert.False(ADController.Init.IsFullVisible);
             Do("key Escape");
             Assert.False(Shown("UI Root/Pause"));
@@ -74,14 +73,14 @@ namespace Tests
             Do("run 1");
             var ads = AdManager.Instance;
             ADController.Init.RefreshFullAd(1);
-            InterstitialAd.CloseOpenAd();
+            Do("ad close");
             Assert.False(ads.IsReady(AdProviderName.Admob, AdType.Fullscreen));
             ads.ShowFullscreen();
             Assert.False(ads.IsFullVisible);
 
             ads.FullScreenClosed = provider => ads.RequestFullscreen(provider);
             ADController.Init.RefreshFullAd(1);
-            InterstitialAd.CloseOpenAd();
+            Do("ad close");
             Assert.False(ads.IsFullVisible);
             Assert.True(ads.IsReady(AdProviderName.Admob, AdType.Fullscreen));
             ads.ShowFullscreen();

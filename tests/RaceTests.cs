@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -274,11 +273,11 @@ namespace Tests
             Assert.True(Bike.position.z > z + 10);
 
             // The pause panel shows an interstitial; the player closes it before using the back key.
-            InterstitialAd.CloseOpenAd();
+            Do("ad close");
             Do("key Escape");
             Assert.True(Shown("UI Root/Pause"));
             Assert.Equal(0, Time.timeScale);
-            InterstitialAd.CloseOpenAd();
+            Do("ad close");
             Do("key Escape");
             Assert.False(Shown("UI Root/Pause"));
             Assert.Equal(1, Time.timeScale);
