@@ -126,7 +126,7 @@ namespace UnityEngine
 
         internal static void RequestLoad(string name, bool additive)
         {
-            if (!scenes.ContainsKey(name))
+            if (name == null || !scenes.ContainsKey(name))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
                 return;

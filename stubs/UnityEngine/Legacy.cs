@@ -97,33 +97,27 @@ namespace UnityEngine
         public float length;
     }
 
-    /// <summary>The legacy animation player: Play starts a clip (stopping the one playing), which plays for its length.</summary>
+    /// <summary>The legacy animation player: Play starts its clip, which plays for its length.</summary>
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        List<(string name, AnimationClip clip)> clips = new List<(string, AnimationClip)>();
         string playing;
         float playingUntil;
 
-        /// <summary>Adds a clip the object can play by that name (the host sets clips up, as the editor would).</summary>
-        public void AddClip(AnimationClip clip, string newName) => clips.Add((newName, clip));
-
         public void Play()
         {
-            if (clip != null) Begin(clip.name, clip);
+            if (clip != null) Play(clip.name);
         }
 
         public void Play(string animation)
         {
-            var found = clips.FirstOrDefault(c => c.name == animation).clip ?? (clip != null && clip.name == animation ? clip : null);
-            if (found == null) Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
-            else Begin(animation, found);
-        }
-
-        void Begin(string name, AnimationClip c)
-        {
-            playing = name;
-            playingUntil = Time.time + c.length;
+            if (clip == null || clip.name != animation)
+            {
+                Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
+                return;
+            }
+            playing = animation;
+            playingUntil = Time.time + clip.length;
         }
 
         public bool IsPlaying(string name) => playing == name && Time.time < playingUntil;
