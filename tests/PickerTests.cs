@@ -178,14 +178,14 @@ namespace Tests
             IAPInterface.Init.Buy("8000coin");
             Assert.Equal(failures, Log.Count(l => l.Contains("purchase failed")));
 
+            // Another store list, registered before the game's own (which is then ignored).
+            Start();
             IAPManager.Initialize(new IAPSettings
             {
                 Products = new[] { "com.a.coin.20800", "com.a.special.5", "com.a.coin.3000" }
                     .Select(id => new MarketProduct { Id = id, GooglePlayProductId = id }).ToArray()
             });
-            Do("run 0.02");
-            IAPInterface.hasSkusDetails = false;
-            IAPInterface.Init.GetProducts();
+            Do("run 0.1");
             Assert.Equal(new[] { 3000, 20800 }, IAPInterface.skusInfo.Select(s => s.Count));
         }
 
@@ -200,6 +200,16 @@ namespace Tests
             IAPInterface.Init.addProduct(new ProductDefinition("y", "com.melrarel.moto.coin", ProductType.Consumable), "order-2");
             Assert.Equal(135000, Saved.totalCoins);
             Assert.Single(Saved.historyOrderID);
+        }
+
+        [Fact]
+        public void StoreStillAnswersTheShopAfterAReturnFromTheRace()
+        {
+            // The home page's second copy of the store's singleton starts and then goes; the store keeps its first listener.
+            Do("click UI Root/HomePage/Play", "run 0.5", "click UI Root/PlayUI/PauseBtn", "ad close", "click UI Root/Pause/MainMenu", "run 0.5");
+            Do("click UI Root/HomePage/SelectRoad", "click " + Road + "Coins", "run 1", "click Shop/bg/item_0");
+            Assert.True(Shown("IAPInterface/cvs_Info"));
+            Assert.Equal("Invalid order", Get<UnityEngine.UI.Text>("IAPInterface/cvs_Info/panel/bg/content").text);
         }
     }
 }
