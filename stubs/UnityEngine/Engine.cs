@@ -17,10 +17,6 @@ namespace UnityEngine
         public string Name;
         public int BuildIndex;
         internal bool live;
-        internal readonly int handle;
-        static int handles;
-
-        public SceneData() { handle = ++handles; }
 
         public SceneManagement.Scene Handle => new SceneManagement.Scene(this);
     }
@@ -32,7 +28,7 @@ namespace UnityEngine
         internal string methodName;
         internal Coroutine parent;
         internal object waitingFor;
-        internal float resumeAt, resumeAtRealtime;
+        internal float resumeAt;
         internal bool done;
     }
 
@@ -135,8 +131,6 @@ namespace UnityEngine
         }
 
         internal static SceneData ActiveScene => active;
-
-        internal static IEnumerable<SceneData> LoadedScenes => loaded;
 
         /// <summary>Keeps an object out of every scene, as a prefab: it gets no messages until cloned.</summary>
         public static T Prefab<T>(T obj) where T : Object
@@ -379,15 +373,12 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void SendMessage(GameObject g, string name, object value, bool hasValue, bool require, bool broadcast = false)
+        internal static void SendMessage(GameObject g, string name, object value, bool hasValue, bool require)
         {
             var received = false;
-            foreach (var target in (broadcast ? Subtree(g) : new[] { g }).ToList())
+            foreach (var c in g.components.OfType<MonoBehaviour>().ToList())
             {
-                foreach (var c in target.components.OfType<MonoBehaviour>().ToList())
-                {
-                    if (!c.destroyed) received |= Deliver(c, name, value, hasValue);
-                }
+                if (!c.destroyed) received |= Deliver(c, name, value, hasValue);
             }
             if (!received && require) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
@@ -432,9 +423,6 @@ namespace UnityEngine
                 case WaitForSeconds w:
                     c.resumeAt = Time.time + w.seconds;
                     break;
-                case WaitForSecondsRealtime w:
-                    c.resumeAtRealtime = Time.realtimeSinceStartup + w.waitTime;
-                    break;
                 case IEnumerator nested:
                     var inner = StartCoroutine(c.owner, nested, null);
                     c.waitingFor = inner;
@@ -461,7 +449,6 @@ namespace UnityEngine
             switch (c.waitingFor)
             {
                 case WaitForSeconds _: return Time.time >= c.resumeAt;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= c.resumeAtRealtime;
                 case Coroutine inner: return inner.done;
                 case CustomYieldInstruction custom: return !custom.keepWaiting;
                 case AsyncOperation op: return op.isDone;
@@ -492,9 +479,6 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Any(i => i.owner == (object)owner && i.method == method);
 
         static void RunInvokes()
         {
@@ -596,17 +580,7 @@ namespace UnityEngine
             }
             var source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            var building = Engine.building;
-            Engine.building = null;
-            var oldActive = active;
-            active = null;
-            GameObject clone;
-            try { clone = CloneTree(source, null, map); }
-            finally
-            {
-                Engine.building = building;
-                active = oldActive;
-            }
+            var clone = CloneTree(source, null, map);
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList()) CopyFields(pair.Key, pair.Value, map);
             clone.name = source.name + "(Clone)";
             var t = clone.transform;
@@ -623,7 +597,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            var g = new GameObject(source.name) { tag = source.tag };
             g.sceneData = null;
             if (source.transform is RectTransform) g.AddComponent<RectTransform>();
             var t = g.transform;
@@ -699,17 +673,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting => false;
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -721,7 +684,5 @@ namespace UnityEngine
     public partial class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation = true;
     }
 }

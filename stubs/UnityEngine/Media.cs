@@ -9,22 +9,16 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; private set; }
-        public int samples { get; private set; }
-        public int frequency { get; private set; }
-        public int channels { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
+            new AudioClip { name = name, length = (float)lengthSamples / frequency };
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
-        public float volume = 1f;
-        public float pitch = 1f;
         bool playing;
         float startedAt;
 
@@ -53,30 +47,20 @@ namespace UnityEngine
         public void Pause() => playing = false;
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume = 1f;
-        public static bool pause;
-    }
+    public class AudioListener : Behaviour { }
 
     public class ParticleSystem : Component
     {
         public float startLifetime = 1f;
         public bool playOnAwake = true;
-        public bool loop = true;
         bool playing;
 
         public bool isPlaying => playing;
         public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void Clear() { }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) => new Shader { name = name };
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
@@ -111,12 +95,6 @@ namespace UnityEngine
         public bool enabled = true;
         public Material[] sharedMaterials = new Material[0];
         bool instanced;
-
-        public Material sharedMaterial
-        {
-            get => sharedMaterials.FirstOrDefault();
-            set => sharedMaterials = new[] { value };
-        }
 
         public Material[] materials
         {
@@ -173,8 +151,6 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float depth;
-        public Color backgroundColor = Color.black;
 
         /// <summary>The first enabled camera on an active object tagged MainCamera.</summary>
         public static Camera main =>

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get => objectName; set => objectName = value ?? ""; }
 
-        public int GetInstanceID() => (int)id;
-
         internal static bool IsNull(Object o) => (object)o == null || o.destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -39,8 +37,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Destroy(obj, 0f);
 
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
 
@@ -76,7 +72,6 @@ namespace UnityEngine
         bool activeSelfValue = true;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -121,8 +116,6 @@ namespace UnityEngine
             Engine.Refresh(this);
         }
 
-        public bool CompareTag(string value) => tag == value;
-
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
@@ -137,16 +130,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
             Engine.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -184,15 +167,10 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) =>
             Engine.SendMessage(this, methodName, null, false, options == SendMessageOptions.RequireReceiver);
 
-        public void BroadcastMessage(string methodName) =>
-            Engine.SendMessage(this, methodName, null, false, true, true);
-
         public static GameObject Find(string name) => Engine.Find(name);
 
         public static GameObject FindGameObjectWithTag(string tag) =>
             Engine.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.LiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -212,8 +190,6 @@ namespace UnityEngine
 
         public override string name { get => owner.name; set => owner.name = value; }
 
-        public bool CompareTag(string value) => owner.tag == value;
-
         public T GetComponent<T>() => owner.GetComponent<T>();
 
         public Component GetComponent(Type type) => owner.GetComponent(type);
@@ -228,15 +204,11 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
 
-        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-
         public void SendMessage(string methodName) => owner.SendMessage(methodName);
 
         public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
 
         public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
-
-        public void BroadcastMessage(string methodName) => owner.BroadcastMessage(methodName);
     }
 
     public partial class Behaviour : Component
@@ -254,8 +226,6 @@ namespace UnityEngine
                 if (gameObject != null) Engine.Refresh(gameObject);
             }
         }
-
-        public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
     }
 
     public partial class MonoBehaviour : Behaviour
@@ -286,8 +256,6 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
 
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
-
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
@@ -296,8 +264,6 @@ namespace UnityEngine
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
 
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -320,29 +286,6 @@ namespace UnityEngine
         public readonly string header;
         public HeaderAttribute(string header) { this.header = header; }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute
-    {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
 
     public class UnityException : Exception
     {

@@ -14,9 +14,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => data?.Name;
         public int buildIndex => data?.BuildIndex ?? -1;
-        public bool isLoaded => data != null && data.live;
-        public int handle => data?.handle ?? 0;
-        public bool IsValid() => data != null;
 
         public GameObject[] GetRootGameObjects()
         {
@@ -36,7 +33,5 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestLoad(sceneName, mode == LoadSceneMode.Additive);
 
         public static Scene GetActiveScene() => new Scene(Engine.ActiveScene);
-
-        public static int sceneCount => Engine.LoadedScenes.Count();
     }
 }

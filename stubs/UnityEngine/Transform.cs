@@ -46,8 +46,6 @@ namespace UnityEngine
             set => localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * Quaternion.Normalize(value);
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-
         public Vector3 lossyScale => parentValue == null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue);
 
         public Vector3 forward => rotation * Vector3.forward;
@@ -62,8 +60,6 @@ namespace UnityEngine
             var s = lossyScale;
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
-
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public Transform parent { get => parentValue; set => SetParent(value, true); }
 
@@ -98,8 +94,6 @@ namespace UnityEngine
             newParent.children.Add(this);
         }
 
-        public Transform GetChild(int index) => children[index];
-
         /// <summary>A child by name, or a path of names joined by '/'; inactive children count.</summary>
         public Transform Find(string path)
         {
@@ -113,15 +107,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string path) => Find(path);
-
-        public bool IsChildOf(Transform other)
-        {
-            for (var t = this; t != null; t = t.parentValue)
-            {
-                if (t == other) return true;
-            }
-            return false;
-        }
 
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 
@@ -142,10 +127,6 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public void Rotate(Vector3 axis, float angle) => localRotation = localRotationValue * Quaternion.AngleAxis(angle, axis);
-
-        public void LookAt(Transform target) => LookAt(target.position);
-
-        public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
 
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
     }
