@@ -45,9 +45,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone => request.IsCompleted;
         public string error { get; private set; }
-        public byte[] bytes => data;
         public string text => Encoding.UTF8.GetString(data);
 
         public void Dispose() { }
