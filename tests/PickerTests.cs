@@ -178,14 +178,14 @@ namespace Tests
             IAPInterface.Init.Buy("8000coin");
             Assert.Equal(failures, Log.Count(l => l.Contains("purchase failed")));
 
-            // Another store list, registered before the game's own (which is then ignored).
-            Start();
             IAPManager.Initialize(new IAPSettings
             {
                 Products = new[] { "com.a.coin.20800", "com.a.special.5", "com.a.coin.3000" }
                     .Select(id => new MarketProduct { Id = id, GooglePlayProductId = id }).ToArray()
             });
-            Do("run 0.1");
+            Do("run 0.02");
+            IAPInterface.hasSkusDetails = false;
+            IAPInterface.Init.GetProducts();
             Assert.Equal(new[] { 3000, 20800 }, IAPInterface.skusInfo.Select(s => s.Count));
         }
 
@@ -205,11 +205,21 @@ namespace Tests
         [Fact]
         public void StoreStillAnswersTheShopAfterAReturnFromTheRace()
         {
-            // The home page's second copy of the store's singleton starts and then goes; the store keeps its first listener.
-            Do("click UI Root/HomePage/Play", "run 0.5", "click UI Root/PlayUI/PauseBtn", "ad close", "click UI Root/Pause/MainMenu", "run 0.5");
+            // The home page's second copy of the store's singleton goes in Awake, before it could start.
+            for (var i = 0; i < 2; i++)
+            {
+                Do("click UI Root/HomePage/Play", "run 0.5", "click UI Root/PlayUI/PauseBtn", "ad close", "click UI Root/Pause/MainMenu", "run 0.5");
+            }
             Do("click UI Root/HomePage/SelectRoad", "click " + Road + "Coins", "run 1", "click Shop/bg/item_0");
             Assert.True(Shown("IAPInterface/cvs_Info"));
             Assert.Equal("Invalid order", Get<UnityEngine.UI.Text>("IAPInterface/cvs_Info/panel/bg/content").text);
+            Assert.Single(Log, l => l.Contains("purchase failed"));
+
+            Do("click IAPInterface/cvs_Info/panel/bg/btn_stop");
+            UnityPurchasing.MarkNextPurchasePaid();
+            Do("click Shop/bg/item_0");
+            Assert.Equal(3000, Saved.totalCoins);
+            Assert.Single(Saved.historyOrderID);
         }
     }
 }

@@ -32,14 +32,8 @@ namespace UnityUtilities
 
         #region API
 
-        /// <summary>
-        /// A second call is ignored, as AdManager's is, so the store keeps its first listener.
-        /// </summary>
         public static void Initialize(IAPSettings settings)
         {
-            if (Instance != null)
-                return;
-
             Instance = new IAPManager();
 
             ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());

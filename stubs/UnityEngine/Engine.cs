@@ -303,11 +303,15 @@ namespace UnityEngine
             {
                 var b = pendingStart[0];
                 pendingStart.RemoveAt(0);
-                if (b.destroyed || b.started || !b.enabled || !b.gameObject.activeInHierarchy || !IsLive(b.gameObject)) continue;
+                if (b.destroyed || b.started || !b.enabled || !b.gameObject.activeInHierarchy || !IsLive(b.gameObject) || Doomed(b)) continue;
                 b.started = true;
                 if (Call(b, "Start") is IEnumerator routine && b is MonoBehaviour m) StartCoroutine(m, routine, "Start");
             }
         }
+
+        /// <summary>A behaviour whose object (or itself) is queued to go this frame gets no more frame messages.</summary>
+        static bool Doomed(Behaviour b) =>
+            destroyQueue.Any(d => d.at <= Time.time && (d.obj == (object)b || d.obj is GameObject g && Subtree(g).Contains(b.gameObject)));
 
         static void Broadcast(string message)
         {
@@ -315,7 +319,7 @@ namespace UnityEngine
             {
                 foreach (var b in g.components.OfType<Behaviour>().ToList())
                 {
-                    if (b.onEnabled && b.started && !b.destroyed && g.activeInHierarchy)
+                    if (b.onEnabled && b.started && !b.destroyed && g.activeInHierarchy && !Doomed(b))
                     {
                         Call(b, message);
                     }
