@@ -48,10 +48,10 @@ namespace Example
                         Print(Show());
                         break;
                     case "click":
-                        Click(rest);
+                        Engine.Step(() => Click(rest));
                         break;
                     case "type":
-                        Type(rest);
+                        Engine.Step(() => Type(rest));
                         break;
                     case "key":
                         Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
@@ -106,7 +106,7 @@ namespace Example
             return g;
         }
 
-        /// <summary>A tap: NGUI's OnClick (not while its UIButton is disabled), or the uGUI button's onClick.</summary>
+        /// <summary>A tap, inside a frame: NGUI's OnClick (not while its UIButton is disabled), or the uGUI button's onClick.</summary>
         static void Click(string path)
         {
             var g = Active(path);
@@ -126,7 +126,6 @@ namespace Example
             {
                 g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             }
-            Engine.Step();
         }
 
         static void Type(string rest)
@@ -139,7 +138,6 @@ namespace Example
             }
             input.value = rest.Substring(Engine.PathOf(input.gameObject).Length + 1);
             input.Submit();
-            Engine.Step();
         }
 
         static void Joystick(string[] words)

@@ -58,6 +58,8 @@ namespace Tests
             Assert.Equal("GamePlay", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.Equal(coins, Saved.totalCoins);
             Assert.Equal(20, Saved.playerTotalExp);
+            Do("run 1.5");
+            Assert.Equal("", Text("UI Root/PlayUI/Score"));
 
             Player.bestSocre = 100000;
             Crash(false);
@@ -128,8 +130,8 @@ namespace Tests
             Assert.Equal("+300 Coins", Text("UI Root/Warning/Label"));
             Assert.Equal(1, Player.ShowAdCount);
             Assert.False(GameStatus.GetRewardStatus());
-            Assert.False(Get<UIButton>(Over + "BounsBtn").isEnabled);
             Do("run 0.5");
+            Assert.False(Get<UIButton>(Over + "BounsBtn").isEnabled);
             Assert.Equal("00:59", Text("UI Root/PlayUI/RewardTime"));
 
             var coins = Player.coins;
@@ -183,7 +185,7 @@ namespace Tests
 
             GameStatus.SetRewardStatus("false");
             Start();
-            Do("key Escape", "run 0.1", "click UI Root/Quit/Exit");
+            Do("key Escape", "click UI Root/Quit/Exit");
             Assert.True(GameStatus.GetRewardStatus());
         }
 

@@ -171,8 +171,8 @@ namespace UnityEngine
             Quit?.Invoke();
         }
 
-        /// <summary>One frame of the player loop.</summary>
-        public static void Step()
+        /// <summary>One frame of the player loop; input (a tap, typed text) reaches the game after the Update calls.</summary>
+        public static void Step(Action input = null)
         {
             Time.BeginFrame(FrameStep);
             Input.BeginFrame();
@@ -185,6 +185,7 @@ namespace UnityEngine
                 Time.EndFixed();
             }
             Broadcast("Update");
+            input?.Invoke();
             RunInvokes();
             RunCoroutines();
             Broadcast("LateUpdate");
