@@ -53,6 +53,17 @@ namespace Tests
             Assert.True(Common.isControl);
             Assert.True(Bike.position.z > -11f);
             Assert.Equal("slow", Sound);
+
+            // Each tip hides again after it shows, so the warning shows on each exit from the lanes.
+            Do("run 1.5");
+            Assert.False(Shown("UI Root/Tips/ReadyGo"));
+            Do("axis Horizontal 1", "run 1", "axis Horizontal 0");
+            Assert.True(Shown("UI Root/Tips/BeCareful"));
+            Do("axis Horizontal -1", "run 1", "axis Horizontal 0", "run 4");
+            Assert.False(Shown("UI Root/Tips/BeCareful"));
+            Do("axis Horizontal 1", "run 1", "axis Horizontal 0");
+            Assert.True(Shown("UI Root/Tips/BeCareful"));
+            Assert.False(Common.isCrash);
         }
 
         [Fact]

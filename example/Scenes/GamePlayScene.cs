@@ -173,15 +173,27 @@ namespace Example
         {
             var g = Obj("Tips", root, "Tips");
             var tips = g.Add<Tips>();
-            tips.becareful = Label(g, "BeCareful", "Be careful!", false);
-            tips.redayAndGo = Label(g, "ReadyGo", "Ready... GO!", false);
-            tips.speedUp = Label(g, "SpeedUp", "Speed up!", false);
-            tips.control1 = Label(g, "Control1", "Tilt or steer to change lanes", false);
-            tips.control2 = Label(g, "Control2", "Hold to speed up", false);
+            tips.becareful = Tip(g, "BeCareful", "Be careful!");
+            tips.redayAndGo = Tip(g, "ReadyGo", "Ready... GO!", 3.5f);
+            tips.speedUp = Tip(g, "SpeedUp", "Speed up!");
+            tips.control1 = Tip(g, "Control1", "Tilt or steer to change lanes");
+            tips.control2 = Tip(g, "Control2", "Hold to speed up");
             tips.score = Obj("Score", g);
             tips.lv1 = ScoreLabel("lv1", 0);
             tips.lv2 = ScoreLabel("lv2", -90);
             tips.lv3 = ScoreLabel("lv3", -180);
+        }
+
+        /// <summary>A tip label, hidden until Tips shows it; each time it shows, its tween fades it
+        /// out and then hides it (the ready tip lasts through the 2-s run-up).</summary>
+        static UILabel Tip(GameObject parent, string name, string text, float seconds = 1.5f)
+        {
+            var label = Label(parent, name, text, false);
+            var fade = label.gameObject.Add<TweenAlpha>();
+            fade.to = 0f;
+            fade.duration = seconds;
+            fade.onFinished.Add(new EventDelegate(label.gameObject, "SetActive", false));
+            return label;
         }
 
         /// <summary>A floating score label prefab: it rises 200 from y with its tween and removes itself.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's event helpers (global namespace): UIEventListener, whose onClick runs when its
-// object receives the OnClick message, and EventDelegate, a target and a method name called by
-// reflection.
+// object receives the OnClick message, and EventDelegate, a target, a method name and an optional
+// argument, called by reflection.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
@@ -19,17 +19,19 @@ public class UIEventListener : MonoBehaviour
 
 public class EventDelegate
 {
-    readonly MonoBehaviour target;
+    readonly Object target;
     readonly string methodName;
+    readonly object argument;
 
-    public EventDelegate(MonoBehaviour target, string methodName)
+    public EventDelegate(Object target, string methodName, object argument = null)
     {
         this.target = target;
         this.methodName = methodName;
+        this.argument = argument;
     }
 
     public void Execute()
     {
-        if (target != null) Engine.Call(target, methodName);
+        if (target != null) Engine.Deliver(target, methodName, argument, argument != null);
     }
 }

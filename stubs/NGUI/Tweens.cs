@@ -1,7 +1,8 @@
 // Stand-in for NGUI's tweens (global namespace): an enabled tween moves its value from `from` to
-// `to` over `duration` seconds of scaled time, one step each Update, then turns itself off
-// (Loop starts again). Begin adds or restarts the tween on an object; a zero duration sets the end
-// value at once.
+// `to` over `duration` seconds of scaled time, one step each Update, then runs onFinished and turns
+// itself off (Loop starts again). Begin adds or restarts the tween on an object; a zero duration
+// sets the end value at once.
+using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -10,6 +11,7 @@ public abstract class UITweener : MonoBehaviour
 
     public Style style;
     public float duration = 1f;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
     float factor;
 
     protected abstract void Apply(float t);
@@ -19,7 +21,11 @@ public abstract class UITweener : MonoBehaviour
         factor += duration > 0 ? Time.deltaTime / duration : 1f;
         if (style == Style.Loop) factor -= Mathf.Floor(factor);
         Apply(Mathf.Clamp01(factor));
-        if (factor >= 1f) enabled = false;
+        if (factor < 1f) return;
+        foreach (var d in onFinished) d.Execute();
+        // A tween whose end hid its object stays on, and plays again from the start when it shows.
+        if (gameObject.activeInHierarchy) enabled = false;
+        else factor = 0f;
     }
 
     protected static T Begin<T>(GameObject go, float duration) where T : UITweener
