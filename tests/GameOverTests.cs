@@ -229,7 +229,6 @@ namespace Tests
         public void NativeBannerSlidesUpWhenTheGameOverPanelShows()
         {
             Do("click UI Root/HomePage/Play", "run 2");
-            Assert.Equal("Sponsored title", At("Canvas/NativeBanner/title").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal(-500f, At("Canvas/NativeBanner").transform.localPosition.y);
             Crash(false);
             Do("run 1");

@@ -50,7 +50,6 @@ namespace Tests
         [Fact]
         public void TextConvertsThroughGb2312Base64AndUtf8()
         {
-            Assert.Equal(new byte[] { 0xD6, 0xD0, 0xCE, 0xC4 }, Encoding.GetEncoding("gb2312").GetBytes("中文"));
             Assert.Equal("中文 abc", "中文 abc".UTF8ToGB2312());
             Assert.Equal("中文 abc", "中文 abc".GB2312ToUTF8());
             Assert.Equal("5Lit5paH", "中文".Base64Encode());

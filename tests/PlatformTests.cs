@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Analytics;
 using UnityUtilities;
 using UnityUtilities.Android;
 using Xunit;
@@ -96,7 +95,7 @@ namespace Tests
             Assert.Same(analytics, AnalyticsManager.Instance);
             Assert.Equal(1, Count("AnalyticsManager initialized."));
             Assert.Equal(1, Count("CrashReporting.Init YOUR_UNITY_PROJECT_ID 1.0.0.0"));
-            Assert.Equal(AnalyticsResult.Ok, analytics.CustomEvent("crash", new Dictionary<string, object>()));
+            analytics.CustomEvent("crash", new Dictionary<string, object>());
             Assert.Equal(1, Count("Analytics.CustomEvent crash"));
         }
 

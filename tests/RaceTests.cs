@@ -72,20 +72,38 @@ namespace Tests
             Do("click UI Root/HomePage/Play", "run 2.5");
             Assert.Equal(("35", "Mph", "x1"), (Text(Hud + "Speed"), Text(Hud + "Unit"), Gear));
 
-            Do("axis Vertical 1", "run 1");
+            // Each frame the gear follows the speed bands between cruise and top speed.
+            var seen = new List<int>();
+            void Ride(int frames)
+            {
+                for (var i = 0; i < frames; i++)
+                {
+                    Do("run 0.0167");
+                    var gap = MotoControl.maxSpeed - MotoControl.minSpeed;
+                    var over = MotoControl.currentSpeed - MotoControl.minSpeed;
+                    var gear = over <= 0 ? 1 : over <= gap / 2 ? 2 : over <= gap * 3 / 4 ? 3 : over < gap ? 4 : 5;
+                    Assert.Equal(gear, MotoControl.gear);
+                    if (seen.LastOrDefault() != gear) seen.Add(gear);
+                }
+            }
+
+            Do("axis Vertical 1");
+            Ride(60);
             Assert.Equal("x2", Gear);
             Assert.Equal("fast1", Sound);
             var score = int.Parse(Text(Hud + "Score"));
-            Do("run 4");
+            Ride(240);
             Assert.Equal(("60", "x5", "Grade-1"), (Text(Hud + "Speed"), Gear, Text(Hud + "Level")));
             Assert.Equal(Color.red, Get<UISprite>(Hud + "Cursor").color);
             Assert.Equal("fast2", Sound);
             Assert.True(int.Parse(Text(Hud + "Score")) > score + 4 * 26 * 2);
             Assert.NotEqual(0f, Bike.Find("WheelFront").localEulerAngles.x);
 
-            Do("axis Vertical 0", "run 2");
+            Do("axis Vertical 0");
+            Ride(120);
             Assert.Equal(MotoControl.minSpeed, MotoControl.currentSpeed);
             Assert.Equal(("x1", "slow"), (Gear, Sound));
+            Assert.Equal(new[] { 2, 3, 4, 5, 4, 3, 2, 1 }, seen);
             Do("mouse 1", "run 1", "mouse 0");
             Assert.True(MotoControl.currentSpeed > MotoControl.minSpeed);
 
@@ -169,7 +187,7 @@ namespace Tests
         }
 
         [Fact]
-        public void EnteringATunnelRaisesTheGradeAndTheSpeedLimitsAndShowsTheSpeedUpTip()
+        public void EnteringATunnelRaisesTheGradeAndTheSpeedLimitsUntilTheCapAndShowsTheSpeedUpTip()
         {
             RideTheEdgeLane(1);
             RideUntil(() => Common.gameLevel == 2, 10);
@@ -183,6 +201,16 @@ namespace Tests
             Do("run 3");
             Assert.Equal("70", Text(Hud + "Speed"));
             Assert.Contains(Log, l => l.Contains("SendMessage OutHole has no receiver"));
+
+            // Each further tunnel raises them again, up to the cap.
+            var limits = new List<(float, float)>();
+            for (var i = 0; i < 6; i++)
+            {
+                Bike.gameObject.SendMessage("SpeedUp");
+                limits.Add((MotoControl.minSpeed, MotoControl.maxSpeed));
+            }
+            Assert.Equal(new[] { 35.7632f, 40.2336f, 44.704f, 49.1744f, 53.6448f, 53.6448f }, limits.Select(l => (float)Math.Round(l.Item2, 4)));
+            Assert.Equal(new[] { 20.1168f, 22.352f, 24.5872f, 26.8224f, 29.0576f, 29.0576f }, limits.Select(l => (float)Math.Round(l.Item1, 4)));
         }
 
         [Fact]
@@ -299,38 +327,6 @@ namespace Tests
             Assert.Equal(-11.8f, Bike.position.z, 3);
             Do("click " + Hud + "PauseBtn", "click " + Pause + "MainMenu");
             Assert.Equal("HomePage", SceneManager.GetActiveScene().name);
-        }
-
-        [Fact]
-        public void GearFollowsTheSpeedBandsBetweenCruiseAndTopSpeed()
-        {
-            Do("click UI Root/HomePage/Play", "run 2.5", "axis Vertical 1");
-            var seen = new List<int>();
-            for (var i = 0; i < 420; i++)
-            {
-                if (i == 300) Do("axis Vertical 0");
-                Do("run 0.0167");
-                var gap = MotoControl.maxSpeed - MotoControl.minSpeed;
-                var over = MotoControl.currentSpeed - MotoControl.minSpeed;
-                var gear = over <= 0 ? 1 : over <= gap / 2 ? 2 : over <= gap * 3 / 4 ? 3 : over < gap ? 4 : 5;
-                Assert.Equal(gear, MotoControl.gear);
-                if (seen.LastOrDefault() != gear) seen.Add(gear);
-            }
-            Assert.Equal(new[] { 2, 3, 4, 5, 4, 3, 2, 1 }, seen);
-        }
-
-        [Fact]
-        public void EachTunnelRaisesTheSpeedLimitsUntilTheCap()
-        {
-            Do("click UI Root/HomePage/Play", "run 0.1");
-            var limits = new List<(float, float)>();
-            for (var i = 0; i < 7; i++)
-            {
-                Bike.gameObject.SendMessage("SpeedUp");
-                limits.Add((MotoControl.minSpeed, MotoControl.maxSpeed));
-            }
-            Assert.Equal(new[] { 31.2928f, 35.7632f, 40.2336f, 44.704f, 49.1744f, 53.6448f, 53.6448f }, limits.Select(l => (float)Math.Round(l.Item2, 4)));
-            Assert.Equal(new[] { 17.8816f, 20.1168f, 22.352f, 24.5872f, 26.8224f, 29.0576f, 29.0576f }, limits.Select(l => (float)Math.Round(l.Item1, 4)));
         }
 
         [Fact]

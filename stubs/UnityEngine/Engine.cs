@@ -52,9 +52,6 @@ namespace UnityEngine
         /// <summary>Where log lines go; the start prints them.</summary>
         public static Action<string> Output = Console.WriteLine;
 
-        /// <summary>Called once Application.Quit has been logged.</summary>
-        public static Action Quit;
-
         /// <summary>Everything the log printed since the last Reset, one entry a line.</summary>
         public static readonly List<string> Lines = new List<string>();
 
@@ -165,11 +162,7 @@ namespace UnityEngine
 
         public static bool QuitRequested => quitting;
 
-        internal static void RequestQuit()
-        {
-            quitting = true;
-            Quit?.Invoke();
-        }
+        internal static void RequestQuit() => quitting = true;
 
         /// <summary>One frame of the player loop; input (a tap, typed text) reaches the game after the Update calls.</summary>
         public static void Step(Action input = null)

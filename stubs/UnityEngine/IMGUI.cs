@@ -1,7 +1,7 @@
 // Stand-in for the engine's immediate-mode GUI (UnityEngine) that the older version's screens draw
 // with in OnGUI: GUI, GUISkin, GUIStyle, GUIUtility, Event and the GUITexture element. Nothing is
-// drawn; GUI.Button reports a host click (GUI.Click) inside its rect in that frame, and Event
-// follows the host's mouse. GUI coordinates start at the top left of the screen.
+// drawn and no route leads to those screens, so no GUI.Button is ever clicked; Event follows the
+// host's mouse. GUI coordinates start at the top left of the screen.
 using System;
 using System.Linq;
 
@@ -10,28 +10,12 @@ namespace UnityEngine
     public static class GUI
     {
         static GUISkin current;
-        static Vector2 clickPoint;
-        static int clickFrame = -1;
 
         public static GUISkin skin { get => current ?? (current = new GUISkin()); set => current = value; }
 
-        /// <summary>Host side: a tap at that point (GUI coordinates) in the coming frame; the first button drawn under it takes it.</summary>
-        public static void Click(Vector2 point)
-        {
-            clickPoint = point;
-            clickFrame = Time.frameCount + 1;
-        }
+        public static bool Button(Rect position, string text, GUIStyle style) => false;
 
-        public static bool Button(Rect position, string text, GUIStyle style) => Clicked(position);
-
-        public static bool Button(Rect position, Texture image, GUIStyle style) => Clicked(position);
-
-        static bool Clicked(Rect position)
-        {
-            if (clickFrame != Time.frameCount || !position.Contains(clickPoint)) return false;
-            clickFrame = -1;
-            return true;
-        }
+        public static bool Button(Rect position, Texture image, GUIStyle style) => false;
 
         public static void DrawTexture(Rect position, Texture image) { }
 

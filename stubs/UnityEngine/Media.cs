@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool playOnAwake = true;
         bool playing;
         float startedAt;
 
@@ -39,8 +38,6 @@ namespace UnityEngine
         }
 
         public void PlayOneShot(AudioClip oneShot) { }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
 
         public void Stop() => playing = false;
 

@@ -45,19 +45,9 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Engine.Instantiate(original, position, rotation, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
-            (T)Engine.Instantiate(original, null, null, parent);
-
-        public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null, null);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Engine.Instantiate(original, position, rotation, null);
-
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
         public static Object[] FindObjectsOfType(Type type) =>
             Engine.LiveObjects().Where(g => g.activeInHierarchy)
@@ -72,8 +62,6 @@ namespace UnityEngine
         bool activeSelfValue = true;
 
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -107,8 +95,6 @@ namespace UnityEngine
             }
         }
 
-        public SceneManagement.Scene scene => Engine.SceneOf(this)?.Handle ?? default;
-
         public void SetActive(bool value)
         {
             if (activeSelfValue == value || destroyed) return;
@@ -137,10 +123,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (var t in new[] { required.m_Type0, required.m_Type1 })
-                {
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
-                }
+                if (GetComponent(required.m_Type0) == null) AddComponent(required.m_Type0);
             }
             if (type == typeof(RectTransform))
             {
@@ -196,8 +179,6 @@ namespace UnityEngine
 
         public Component GetComponent(string type) => owner.GetComponent(type);
 
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
 
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
@@ -205,10 +186,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
 
         public void SendMessage(string methodName) => owner.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
     }
 
     public partial class Behaviour : Component
@@ -230,13 +207,9 @@ namespace UnityEngine
 
     public partial class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
-
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
@@ -250,18 +223,10 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, args), methodName);
         }
 
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
-
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
-
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.AddInvoke(this, methodName, time, repeatRate);
-
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
 
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
     }
@@ -269,9 +234,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

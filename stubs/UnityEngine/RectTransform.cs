@@ -4,17 +4,14 @@ namespace UnityEngine
 {
     public class RectTransform : Transform
     {
-        public Vector2 offsetMin, offsetMax, anchoredPosition, sizeDelta, anchorMin, anchorMax;
+        public Vector2 offsetMin, offsetMax, sizeDelta;
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         internal void CopyLayout(RectTransform other)
         {
             offsetMin = other.offsetMin;
             offsetMax = other.offsetMax;
-            anchoredPosition = other.anchoredPosition;
             sizeDelta = other.sizeDelta;
-            anchorMin = other.anchorMin;
-            anchorMax = other.anchorMax;
             pivot = other.pivot;
         }
     }
