@@ -327,6 +327,7 @@ public class CameraScript : MonoBehaviour {
 				Screen.sleepTimeout = -1;
 			}
 			if(GUI.Button(menuRect,string.Empty,"menuBtn")){
+				Time.timeScale = 1;
 				DataTrack.CloseTrack();
 				DataTrack.TrackView("HomePage");
 				Application.LoadLevel(1);

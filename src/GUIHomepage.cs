@@ -268,10 +268,8 @@ public class GUIHomepage : MonoBehaviour {
         int okHeight = (int)(ratioY * okBtn.height);
         int cancelWidth = (int)(ratioX * cancelBtn.width);
         int cancelHeight = (int)(ratioY * cancelBtn.height);
-        // The width and height are already scaled to int, then multiplied by the ratio again. On a
-        // 1280 wide screen a 100 px button becomes 400 px.
-        cancelRect = new Rect((Screen.width/7),Screen.height / 1.4f,cancelWidth*ratioX,cancelHeight*ratioY);
-        okRect = new Rect(Screen.width / 1.5f,Screen.height / 1.4f,okWidth*ratioX,okHeight*ratioY);
+        cancelRect = new Rect((Screen.width/7),Screen.height / 1.4f,cancelWidth,cancelHeight);
+        okRect = new Rect(Screen.width / 1.5f,Screen.height / 1.4f,okWidth,okHeight);
 
         settingBaseBgRect = new Rect(0,0,settingBaseBg.width*ratioX,settingBaseBg.height*ratioY);
         settingBgRect = new Rect(Screen.width / 15, Screen.height / 3, settingbg.width * ratioX, settingbg.height * ratioY);
@@ -416,12 +414,12 @@ public class GUIHomepage : MonoBehaviour {
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), rateBg);
             GUI.DrawTexture(okRect, okBtn);
             GUI.DrawTexture(cancelRect, cancelBtn);
-            // Saving rate status 1 stops the prompt on later launches, but Common.isRate stays
-            // true, so the dialog remains open this session.
+            // Saving rate status 1 stops the prompt on later launches.
             if (GUI.Button(okRect, string.Empty, "okBtn"))
             {
                 Application.OpenURL("market://details?id=com.melrarel.games.aemotor3d");
                 dataHandler.saveRateStatus(1);
+                Common.isRate = false;
             }
             if (GUI.Button(cancelRect, string.Empty, "cancelBtn"))
             {
@@ -722,6 +720,7 @@ public class GUIHomepage : MonoBehaviour {
                     DownLoadWebImage(field.icon2, icon2File);
                 }
             }
+            isFinishDownloadRecommand = true;
             isRecommand = true;
         }
     }
@@ -804,14 +803,26 @@ public class GUIHomepage : MonoBehaviour {
         FileStream fs = File.Open(Path, FileMode.Create);
         byte[] buffer = new byte[1024];
         int length = 1;
-        while (length > 0)
+        try
         {
-            // Read returns 0 at the end of the stream. That writes zero bytes and ends the loop.
-            length = stream.Read(buffer, 0, 1024);
-            fs.Write(buffer, 0, length);
+            while (length > 0)
+            {
+                // Read returns 0 at the end of the stream. That writes zero bytes and ends the loop.
+                length = stream.Read(buffer, 0, 1024);
+                fs.Write(buffer, 0, length);
+            }
         }
-        fs.Close();
-        stream.Close();
+        finally
+        {
+            fs.Close();
+            stream.Close();
+            response.Close();
+            // Stopped before the end of the stream: a partial file would pass for a cached icon.
+            if (length > 0)
+            {
+                File.Delete(Path);
+            }
+        }
         fs.Dispose();
         stream.Dispose();
         req = null;

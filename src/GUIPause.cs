@@ -43,10 +43,20 @@ public class GUIPause: MonoBehaviour
 		// stretched to the screen.
 		GUI.DrawTexture(new Rect (0,0,pauseBg.width,pauseBg.height), pauseBg);
 		GUI.DrawTexture(titleRect, title);
-		GUI.Button(replayRect, string.Empty, "replayBtn");
-		GUI.Button(resumeRect, string.Empty, "resumeBtn");
+		if(GUI.Button(replayRect, string.Empty, "replayBtn"))
+		{
+			Time.timeScale = 1;
+			Application.LoadLevel(1);
+			ScenesInit.mode = 1;
+		}
+		if(GUI.Button(resumeRect, string.Empty, "resumeBtn"))
+		{
+			Time.timeScale = 1;
+			enabled = false;
+		}
 		if(GUI.Button(menuRect, string.Empty, "menuBtn"))
 		{	
+			Time.timeScale = 1;
 			Application.LoadLevel(0);
 		}
 		if(GUI.Button(soundRect, string.Empty, "soundBtn"))

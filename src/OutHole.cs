@@ -15,7 +15,7 @@ public class OutHole : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider col){
-		if(col.gameObject.collider.tag == "Player" && Common.gameVisualAngle){
+		if(col.gameObject.GetComponent<Collider>().tag == "Player" && Common.gameVisualAngle){
 			ScenesInit.gameCamera.SendMessage("OutHole");
 		}
 	}

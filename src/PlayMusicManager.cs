@@ -38,7 +38,7 @@ public class PlayMusicManager : MonoBehaviour {
 		if (Common.isMusic) {
 			// The upper bound is exclusive, so audioClips must hold at least 4 clips.
 			int type = Random.Range(0,4);
-			audio.PlayOneShot(audioClips[type]);	
+			GetComponent<AudioSource>().PlayOneShot(audioClips[type]);	
 		}
 	}
 
@@ -70,7 +70,7 @@ public class PlayMusicManager : MonoBehaviour {
 	void CloseMusic (){
 		audioSource.enabled = false;
 		audioListener.enabled = false;
-		audio.Pause();
+		GetComponent<AudioSource>().Pause();
 		CancelInvoke("AudioControl");
 	}
 
@@ -81,7 +81,7 @@ public class PlayMusicManager : MonoBehaviour {
 			break;
 		case "selectmoto":
 			audioSource.Pause();
-			audio.PlayOneShot(startmoto);	
+			GetComponent<AudioSource>().PlayOneShot(startmoto);	
 			break;
 		case "selectroad":
 			

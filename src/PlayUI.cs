@@ -83,9 +83,11 @@ public class PlayUI : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        // The coin timer runs on scaled time, so no coins are awarded while timeScale is 0 during
-        // pause.
-        getCoinsTime -= Time.deltaTime;
+        // Coins are awarded under the same flags as the score, on scaled time.
+        if (!Common.isPause&&!Common.isGameOver&&Common.isControl)
+        {
+            getCoinsTime -= Time.deltaTime;
+        }
         if (Common.isMph)
         {
             // Speed is treated as m/s: times 3.6 gives km/h and times 0.6213712 gives mph. For
@@ -215,7 +217,7 @@ public class PlayUI : MonoBehaviour {
                 if (!Common.isGameOver)
                 {
                     // timeScale 0 freezes physics and scaled coroutines. Every path out of pause
-                    // (GoOn, Replay) must set it back to 1.
+                    // (GoOn, Replay, MainMenu) must set it back to 1.
                     Time.timeScale = 0;
                     Common.isPause = true;
                     pausePlane.SetActive(true);
@@ -241,8 +243,7 @@ public class PlayUI : MonoBehaviour {
                 Common.isPause = false;
                 Common.gameLevel = 1;
                 Common.showADTimes++;
-                // MainMenu leaves Time.timeScale as set, so leaving from pause loads HomePage with
-                // timeScale still 0.
+                Time.timeScale = 1;
                 SceneManager.LoadScene("HomePage");
                 break;
             case "Sound":

@@ -8,11 +8,11 @@ public class SunShineControl : MonoBehaviour {
 	void Start () {
         if (Common.gameRoad == 0)
         {
-            this.gameObject.light.enabled = true;
+            this.gameObject.GetComponent<Light>().enabled = true;
         }
         else
         {
-            this.gameObject.light.enabled = false;
+            this.gameObject.GetComponent<Light>().enabled = false;
         }
 	}
 }

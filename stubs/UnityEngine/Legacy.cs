@@ -1,5 +1,5 @@
 // Stand-in for the older Unity engine members the older version's scripts call (UnityEngine): the
-// component shortcuts (collider, rigidbody, renderer, audio, light, animation, camera),
+// component shortcuts (collider, rigidbody, renderer, audio, animation, camera),
 // AddComponent by type name, Vector3.Set, Rect.Set, Camera.mainCamera, far and
 // WorldToScreenPoint, Application.LoadLevel and LoadLevelAsync over the scene manager, Light,
 // Skybox, the legacy Animation (one clip plays at a time, for its length in game time) and
@@ -24,7 +24,6 @@ namespace UnityEngine
         public Collider collider => GetComponent<Collider>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Renderer renderer => GetComponent<Renderer>();
-        public Light light => GetComponent<Light>();
         public Animation animation => GetComponent<Animation>();
 
         /// <summary>Adds the engine component whose class has that name.</summary>
