@@ -259,14 +259,15 @@ public class RankUI : MonoBehaviour
     private List<RankModel> GetTop10()
     {
         List<RankModel> ranks = new List<RankModel>();
+        int score = 954717;
         for (int i = 0; i < 10; i++)
         {
             RankModel player = new RankModel();
             player.rank = i+1;
             player.playerName = Generate(0);
-            // Random gaps of 5000–7999 times the index. Rank 1 is always 954717, and later rows
-            // are not guaranteed to decrease evenly.
-            player.score = 954717 - i * UnityEngine.Random.Range(5000, 8000);
+            // Rank 1 is always 954717; each later row is a random 5000–7999 below the row above.
+            player.score = score;
+            score -= UnityEngine.Random.Range(5000, 8000);
             ranks.Add(player);
         }
 

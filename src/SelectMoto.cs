@@ -143,13 +143,14 @@ public class SelectMoto : MonoBehaviour {
 					motor[selectMotor+1].animation.Play("RotaAnim");
 					selectMotor++;
 				}else{
-					if(!motor[selectMotor-2].animation.IsPlaying("left_in")){
+					if(!motor[0].animation.IsPlaying("left_in")){
 						selectMotor=0;
 						motor[selectMotor].animation.Play("RotaAnim");
 						isPop=false;
 					}
 				}
-				animleftFlag=false;
+				// A wrap still waiting for the first bike's left_in keeps the flag set.
+				animleftFlag=isPop;
 			}
 		}
 		
@@ -161,13 +162,13 @@ public class SelectMoto : MonoBehaviour {
 					motor[selectMotor-1].animation.Play("RotaAnim");
 					selectMotor--;
 				}else{
-					if(!motor[selectMotor+2].animation.IsPlaying("right_in")){
+					if(!motor[motor.Length-1].animation.IsPlaying("right_in")){
 						selectMotor=motor.Length-1;
 						motor[selectMotor].animation.Play("RotaAnim");
 						isPop=false;
 					}
 				}
-				animrightFlag=false;
+				animrightFlag=isPop;
 			}
 		}
 	}
@@ -178,7 +179,7 @@ public class SelectMoto : MonoBehaviour {
 			if(GUI.Button(prewRect,"","prew")){
 				// New input is ignored while a slide clip is still playing, so two transitions
 				// never overlap and selectMotor stays matched to the bike on screen.
-				if(!motor[selectMotor].animation.IsPlaying("right_out") && !motor[selectMotor].animation.IsPlaying("left_out") && !motor[selectMotor].animation.IsPlaying("left_in") && !motor[selectMotor].animation.IsPlaying("left_out")){
+				if(!motor[selectMotor].animation.IsPlaying("right_out") && !motor[selectMotor].animation.IsPlaying("left_out") && !motor[selectMotor].animation.IsPlaying("left_in") && !motor[selectMotor].animation.IsPlaying("right_in")){
 					motor[selectMotor].animation.Stop("RotaAnim");
 					motor[selectMotor].animation.Play("right_out");
 					// At the first bike the previous button brings in the last one: 0 + (7 - 1) =
@@ -195,7 +196,7 @@ public class SelectMoto : MonoBehaviour {
 			}
 			
 			if(GUI.Button(nextRect,"","next")){
-				if(!motor[selectMotor].animation.IsPlaying("right_out") && !motor[selectMotor].animation.IsPlaying("left_out") && !motor[selectMotor].animation.IsPlaying("left_in") && !motor[selectMotor].animation.IsPlaying("left_out")){
+				if(!motor[selectMotor].animation.IsPlaying("right_out") && !motor[selectMotor].animation.IsPlaying("left_out") && !motor[selectMotor].animation.IsPlaying("left_in") && !motor[selectMotor].animation.IsPlaying("right_in")){
 					motor[selectMotor].animation.Stop("RotaAnim");
 					motor[selectMotor].animation.Play("left_out");
 					// At the last bike the next button brings in the first one: 6 - (7 - 1) = 0.
@@ -234,7 +235,7 @@ public class SelectMoto : MonoBehaviour {
 			GUI.DrawTexture(backBtnRect,backBtn);
 		}
 		if(islock){
-			if(!motor[selectMotor].animation.IsPlaying("right_out") && !motor[selectMotor].animation.IsPlaying("left_out") && !motor[selectMotor].animation.IsPlaying("left_in") && !motor[selectMotor].animation.IsPlaying("left_out"))
+			if(!motor[selectMotor].animation.IsPlaying("right_out") && !motor[selectMotor].animation.IsPlaying("left_out") && !motor[selectMotor].animation.IsPlaying("left_in") && !motor[selectMotor].animation.IsPlaying("right_in"))
 			{
 				if(GUI.Button(selectBtnRect,"","select")){
 					
@@ -251,7 +252,7 @@ public class SelectMoto : MonoBehaviour {
 					// changes.
 					StartCoroutine(StartGame());
 					motor[selectMotor].animation.Stop();
-					motor[selectMotor].transform.rotation=new Quaternion(0,0f,0f,0f);
+					motor[selectMotor].transform.rotation=Quaternion.identity;
 					motor[selectMotor].animation.Play("moto_start");
 				}
 			}

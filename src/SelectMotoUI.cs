@@ -65,10 +65,9 @@ public class SelectMotoUI : MonoBehaviour {
         UIEventListener.Get(updateName).onClick = BtnClick;
         UIEventListener.Get(coinsBtn).onClick = BtnClick;
 
-        // init runs on every enable and adds another OnSubmit delegate each time, so submits may
-        // save repeatedly.
+        // init runs on every enable; the OnSubmit delegate is added only once.
         EventDelegate ed = new EventDelegate(this, "OnSubmit");
-        title.onSubmit.Add(ed);
+        EventDelegate.Add(title.onSubmit, ed);
 
         motos[Common.currentMoto].SetActive(true);
         player = DataManger.GetInstance().GetPlayerInfo();

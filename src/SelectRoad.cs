@@ -398,6 +398,7 @@ public class SelectRoad : MonoBehaviour {
 					road[selectRoad+2].animation.Play("select_road_right_inin");
 					selectRoad+=1;
 				}
+				first = second;
 			}
 			
 			//swip right
@@ -442,10 +443,9 @@ public class SelectRoad : MonoBehaviour {
 					road[selectRoad-2].animation.Play("select_road_left_inin");
 					selectRoad-=1;
 				}
+				// After a step a long drag needs another 20 pixels from here before a second step.
+				first = second;
 			}
-			// Resetting the origin means a long drag needs another 20 pixels before a second step.
-			// It can still step again once the animation on the new centre card has finished.
-			first = second;
 		}
 		//end event
 		if(Event.current.type == EventType.MouseUp){

@@ -104,7 +104,7 @@ public class SelectSceneUI : MonoBehaviour
         UIEventListener.Get(updateName).onClick = BtnClick;
 
         EventDelegate del = new EventDelegate(this, "OnSubmit");
-        title.onSubmit.Add(del);
+        EventDelegate.Add(title.onSubmit, del);
         player = DataManger.GetInstance().GetPlayerInfo();
         title.value = player.name;
         // The float cast stops the division from truncating to zero: 50 exp toward a 200 exp level
