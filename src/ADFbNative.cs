@@ -124,6 +124,11 @@ public class ADFbNative : MonoBehaviour
             // TargetGameObject falls back to this object.
             var _gameObject = TargetGameObject ?? gameObject;
 
+            if (fb_NativeAd != null)
+            {
+                fb_NativeAd.Dispose();
+            }
+
             fb_NativeAd = new NativeAd(Id);
 
             // Only the call-to-action button is registered as clickable, so taps elsewhere on the
@@ -182,9 +187,7 @@ public class ADFbNative : MonoBehaviour
             socialContext.text = fb_NativeAd.Body;
         }
 
-        // A call-to-action text already set in the scene is kept; the ad's own label is used only
-        // when the field is empty.
-        if (callToAction != null && string.IsNullOrEmpty(callToAction.text))
+        if (callToAction != null)
         {
             callToAction.gameObject.SetActive(true);
             callToAction.text = fb_NativeAd.CallToAction;
@@ -201,7 +204,7 @@ public class ADFbNative : MonoBehaviour
             NativeFailed(error);
         }
 
-        // Clearing isLoaded stops the next LoadFbNative from disposing this ad again.
+        // Clearing isLoaded gives the next LoadFbNative the short wait of a first load.
         isLoaded = false;
         OnLog("#### Native ad failed to load with error: " + error);
         if (fb_NativeAd != null)

@@ -175,7 +175,7 @@ public static class Extensions
 
     public static double ToUnixTimestamp(this DateTime d)
     {
-        return d.Subtract(BaseTime).TotalSeconds;
+        return (d.Kind == DateTimeKind.Local ? d.ToUniversalTime() : d).Subtract(BaseTime).TotalSeconds;
     }
 
     public static Dictionary<string, int> OrderByDescending(this Dictionary<string, int> dic)

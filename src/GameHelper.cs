@@ -152,7 +152,9 @@ public class GameHelper
 
     public byte[] GetMD5(byte[] bytesToSave)
     {
-        MD5 md5CSP = MD5.Create();
-        return md5CSP.ComputeHash(bytesToSave);
+        using (MD5 md5CSP = MD5.Create())
+        {
+            return md5CSP.ComputeHash(bytesToSave);
+        }
     }
 }

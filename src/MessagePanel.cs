@@ -44,7 +44,7 @@ public class MessagePanel : MonoBehaviour
         rectTransform.offsetMin = new Vector2(0, 0);
         rectTransform.offsetMax = new Vector2(0, 0);
         transform.localRotation = Quaternion.identity;
-        transform.localScale = Vector2.one;
+        transform.localScale = Vector3.one;
     }
 
     /// <summary>

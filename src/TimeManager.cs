@@ -82,14 +82,12 @@ public class TimeManager : MonoBehaviour
         if (string.IsNullOrEmpty(www.error))
         {
             DateTime dt = new DateTime(1970, 1, 1);
+            bool parsed = false;
             try
             {
                 long t = long.Parse(www.text);
                 dt = dt.AddSeconds(t);
-                if (callback != null)
-                {
-                    callback(true, dt);
-                }
+                parsed = true;
             }
             catch
             {
@@ -97,6 +95,10 @@ public class TimeManager : MonoBehaviour
                 {
                     callback(false, DateTime.UtcNow);
                 }
+            }
+            if (parsed && callback != null)
+            {
+                callback(true, dt);
             }
 
         }

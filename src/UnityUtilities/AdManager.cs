@@ -93,9 +93,8 @@ namespace UnityUtilities
 
             UriBuilder builder = new UriBuilder(_adSettings.HomeAdUrl);
             string adString = string.Format("color={0}&name={1}", color, PackageManager.GetPackageName());
-            // UriBuilder.Query keeps its leading '?' on get and adds another on set, so the
-            // existing query is appended as it stands.
-            builder.Query = string.IsNullOrEmpty(builder.Query) ? adString : string.Format("{0}&{1}", builder.Query, adString);
+            // UriBuilder.Query keeps its leading '?' on get, so it is dropped before the query is set.
+            builder.Query = string.IsNullOrEmpty(builder.Query) ? adString : string.Format("{0}&{1}", builder.Query.Substring(1), adString);
 
             // Aspect ratio of the area left after the banner. For example, 1920 tall minus 100 of
             // banner over 1080 wide gives about 1.69, which counts as portrait and uses a 602x957
@@ -156,8 +155,7 @@ namespace UnityUtilities
 
             Debugger.Debug("AdManager request banner.");
 
-            // This is cleared only by the load and fail callbacks. If the provider case falls to
-            // default, it stays set, and later requests and auto refresh stop.
+            // Cleared by the load and fail callbacks, or at once when no case handles the provider.
             _bannerLoading = true;
 
             switch (provider)
@@ -174,6 +172,7 @@ namespace UnityUtilities
                     break;
                 default:
                     Debugger.Debug(string.Format("AdManager doesn't support {0} banner or AdSettings error.", provider));
+                    _bannerLoading = false;
                     break;
             }
         }

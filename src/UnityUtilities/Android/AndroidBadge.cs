@@ -49,13 +49,11 @@ namespace UnityUtilities.Android
 
         public static void StartService(int hour, int minute, int second)
         {
-            // Any value out of range throws with the name "hour", so the minute and second checks
-            // below never fire. Negative values are not rejected.
-            if (hour > 23 || minute > 59 || second > 59)
+            if (hour < 0 || hour > 23)
                 throw new ArgumentOutOfRangeException("hour");
-            if (minute > 59)
+            if (minute < 0 || minute > 59)
                 throw new ArgumentOutOfRangeException("minute");
-            if (second > 59)
+            if (second < 0 || second > 59)
                 throw new ArgumentOutOfRangeException("second");
             if (_androidBadgeMainClass == null)
             {

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace UnityUtilities.Android
@@ -127,9 +128,10 @@ namespace UnityUtilities.Android
                     return true;
                 }
             }
-            catch (UnityException e)
+            catch (Exception e)
             {
                 Debugger.Error(e.Message);
+                _androidPackageManager = null;
                 return false;
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace UnityUtilities.Android
@@ -38,7 +39,7 @@ namespace UnityUtilities.Android
                     return true;
                 }
             }
-            catch (UnityException e)
+            catch (Exception e)
             {
                 Debugger.Error(e.Message);
                 return false;
