@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace UnityUtilities.Android
@@ -81,15 +82,15 @@ namespace UnityUtilities.Android
             {
                 using (AndroidJavaClass jclass = new AndroidJavaClass(fullClassName))
                 {
-                    // Only a UnityException is caught, so other exceptions reach the caller.
                     _androidNativeNotification = jclass.CallStatic<AndroidJavaObject>("instance");
                     _androidNativeNotification.Call("setContext", _activityContext);
                     return true;
                 }
             }
-            catch (UnityException e)
+            catch (Exception e)
             {
                 Debugger.Error(e.Message);
+                _androidNativeNotification = null;
                 return false;
             }
         }

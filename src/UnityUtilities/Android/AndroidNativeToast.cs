@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace UnityUtilities.Android
@@ -34,9 +35,10 @@ namespace UnityUtilities.Android
                         _androidNativeToast.Call("setContext", _activityContext);
                     }
                 }
-                catch (UnityException e)
+                catch (Exception e)
                 {
                     Debugger.Error(e.Message);
+                    _androidNativeToast = null;
                 }
             }
             // Checked again because setup above can fail. Android toasts must be created on the UI
