@@ -66,13 +66,7 @@ public class BigCarCollider : MonoBehaviour {
 		// Runs every frame while crashed or paused and removes every popup, so none is left frozen
 		// on screen. Return skips the fade so no destroyed texture is touched.
 		if(Car.isCrash || CameraScript.isPause){
-			Destroy(addTexture);
-			Destroy(levelTexture);
-			Destroy(zeroNomalTexture);
- 			Destroy(threeNomalTexture);
-			Destroy(fiveNomalTexture);
-			Destroy(addBlueNomalTexture);
-			Destroy(addGreenNomalTexture);
+			DestroyPopups();
 			return;
 		}
 
@@ -119,6 +113,9 @@ public class BigCarCollider : MonoBehaviour {
 		// at 0.4 of the screen.
 		float x = GetGuiDisplayVector().x;
 		float y = 0.4f;
+		// The popups of an earlier pass go before this pass's replace them, or they would stay
+		// frozen on screen.
+		DestroyPopups();
 		
 		// Base reward for every pass is 30 points. The gear switch below adds points equal to the
 		// gear, but only for gears 2 to 5; any other gear gets the base only.
@@ -152,7 +149,7 @@ public class BigCarCollider : MonoBehaviour {
 			
 			//加号
 			addVector3.Set(x,y-0.05f,z);
-			addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation) as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation) as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -168,7 +165,7 @@ public class BigCarCollider : MonoBehaviour {
 			
 			//加号
 			addVector3.Set(x,y-0.05f,z);
-			addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation) as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation) as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -184,7 +181,7 @@ public class BigCarCollider : MonoBehaviour {
 			
 			//加号
 			addVector3.Set(x,y-0.05f,z);
-			addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation) as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation) as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -200,7 +197,7 @@ public class BigCarCollider : MonoBehaviour {
 			
 			//加号
 			addVector3.Set(x,y-0.05f,z);
-			addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation) as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation) as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -311,7 +308,8 @@ public class BigCarCollider : MonoBehaviour {
 	void fadeout(GUITexture nomal1, GUITexture nomal2, GUITexture level , GUITexture additional,bool isBule,bool isGreen){
 
 		// The whole fade depends on the "3" digit. The other pieces fade only while that digit is
-		// still visible. All pieces share fadeSpeed, so they reach zero at about the same time.
+		// still visible. All pieces share fadeSpeed, so they reach zero at about the same time, and
+		// once the digit is transparent the popups are destroyed.
 		if(nomal1 != null){
 		if(nomal1.color.a > 0){
 				
@@ -368,8 +366,21 @@ public class BigCarCollider : MonoBehaviour {
 					addGreenNomalTexture.transform.position = addVector3;
 				}
 			
+			}else {
+				DestroyPopups();
 			}
 		}	
+	}
+
+	/// <summary>
+	/// Destroys the objects of the last pass's popups, not only their textures.
+	/// </summary>
+	void DestroyPopups(){
+		foreach(GUITexture popup in new GUITexture[]{addTexture,levelTexture,zeroNomalTexture,threeNomalTexture,fiveNomalTexture,addBlueNomalTexture,addGreenNomalTexture}){
+			if(popup != null){
+				Destroy(popup.gameObject);
+			}
+		}
 	}
 	
 }

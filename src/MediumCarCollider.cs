@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Brushes past the player award points and spawn fading score textures; the textures are destroyed
-/// as soon as a crash or pause is seen.
+/// once faded, on the next pass, or as soon as a crash or pause is seen.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class MediumCarCollider : MonoBehaviour {
@@ -32,8 +32,8 @@ public class MediumCarCollider : MonoBehaviour {
 	Color speedLevelColor;				//速度奖励
 
 	/// <summary>
-	/// Set by a perfect pass and never cleared afterwards, so later normal passes still fade the
-	/// extra-perfect row.
+	/// Set by a perfect pass and never cleared afterwards, so later normal passes still hand the
+	/// extra-perfect row, destroyed by then, to fadeout.
 	/// </summary>
 	public bool isPerfectMedium = false;
 
@@ -90,13 +90,7 @@ public class MediumCarCollider : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if(Car.isCrash || CameraScript.isPause){
-			Destroy(addTexture);
-			Destroy(levelTexture);
-			Destroy(zeroNomalTexture);
-			Destroy(threeNomalTexture);
-			Destroy(fiveNomalTexture);
-			Destroy(addBlueNomalTexture);
-			Destroy(addGreenNomalTexture);
+			DestroyTextures();
 		}
 		else{
 			// A perfect pass also fades the cyan row; the green row fades in both branches.
@@ -143,8 +137,9 @@ public class MediumCarCollider : MonoBehaviour {
 		Car.score["score"] = (float)Car.score["score"] + 20f;
 		//第一个奖励图片
 		num_three_xy.Set(x, y, z);
-		// Each new pass overwrites these fields, so textures from an earlier pass stop fading and
-		// stay on screen.
+		// Each new pass overwrites these fields, so the textures of an earlier pass go first, or
+		// they would stop fading and stay on screen.
+		DestroyTextures();
 		threeNomalTexture = Instantiate(scroeGui[2],num_three_xy,transform.rotation) as GUITexture;
 		color1 = Color.yellow;
 		// The prefab colour is set after Instantiate, so it reaches this pass's copies only on a
@@ -169,7 +164,7 @@ public class MediumCarCollider : MonoBehaviour {
 				levelTexture.transform.position = levelVector3;
 
 				addVector3.Set(x, y - 0.05f, z);
-				addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation) as GUITexture;
+				addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation) as GUITexture;
 				// Overwritten at once, so the green plus starts from opaque green whatever its
 				// prefab colour.
 				green_color = addGreenNomalTexture.color;
@@ -186,7 +181,7 @@ public class MediumCarCollider : MonoBehaviour {
 				levelTexture.transform.position = levelVector3;
 				
 				addVector3.Set(x, y - 0.05f, z);
-				addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation) as GUITexture;
+				addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation) as GUITexture;
 				green_color = addGreenNomalTexture.color;
 				green_color = Color.green;
 				addGreenNomalTexture.transform.position = addVector3;
@@ -201,7 +196,7 @@ public class MediumCarCollider : MonoBehaviour {
 				levelTexture.transform.position = levelVector3;
 				
 				addVector3.Set(x, y - 0.05f, z);
-				addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation) as GUITexture;
+				addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation) as GUITexture;
 				green_color = addGreenNomalTexture.color;
 				green_color = Color.green;
 				addGreenNomalTexture.transform.position = addVector3;
@@ -216,7 +211,7 @@ public class MediumCarCollider : MonoBehaviour {
 				levelTexture.transform.position = levelVector3;
 				
 				addVector3.Set(x, y - 0.05f, z);
-				addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation) as GUITexture;
+				addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation) as GUITexture;
 				green_color = addGreenNomalTexture.color;
 				green_color = Color.green;
 				addGreenNomalTexture.transform.position = addVector3;
@@ -319,7 +314,7 @@ public class MediumCarCollider : MonoBehaviour {
 
 	/// <summary>
 	/// The first texture gates the whole fade: once nomal1 is gone or transparent, nothing else
-	/// moves or fades.
+	/// moves or fades, and once it is transparent all the textures are destroyed.
 	/// </summary>
 	void fadeout(GUITexture nomal1,GUITexture nomal2, GUITexture level, GUITexture additional, bool isBule, bool isGreen){
 		//30文字队列
@@ -375,7 +370,21 @@ public class MediumCarCollider : MonoBehaviour {
 					addVector3.Set(addGreenNomalTexture.transform.position.x,addGreenNomalTexture.transform.position.y + offsetY2,addGreenNomalTexture.transform.position.z);
 					addGreenNomalTexture.transform.position = addVector3;
 				}
-			}	
+			}
+			else{
+				DestroyTextures();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Destroys the objects of the last pass's score textures, not only the textures.
+	/// </summary>
+	void DestroyTextures(){
+		foreach(GUITexture texture in new GUITexture[]{addTexture, levelTexture, zeroNomalTexture, threeNomalTexture, fiveNomalTexture, addBlueNomalTexture, addGreenNomalTexture}){
+			if(texture != null){
+				Destroy(texture.gameObject);
+			}
 		}
 	}
 }

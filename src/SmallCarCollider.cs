@@ -75,13 +75,7 @@ public class SmallCarCollider : MonoBehaviour {
         // On a crash or pause the current labels are destroyed, and no fading runs this frame.
         if (Car.isCrash || CameraScript.isPause)
         {
-            Destroy(this.addTexture);
-            Destroy(this.levelTexture);
-            Destroy(this.zeroNomalTexture);
-            Destroy(this.threeNomalTexture);
-            Destroy(this.fiveNomalTexture);
-            Destroy(this.addBlueNomalTexture);
-            Destroy(this.addGreenNomalTexture);
+            this.DestroyLabels();
             return;
         }
 
@@ -126,8 +120,8 @@ public class SmallCarCollider : MonoBehaviour {
 
     /// <summary>
     /// Builds three label rows under the car's screen x: digits at y 0.4, the gear row at 0.35 and
-    /// the close-pass row at 0.3. Each call replaces the stored label references, so Update only
-    /// animates the latest set.
+    /// the close-pass row at 0.3. Each call first destroys the labels of the previous pass, whose
+    /// references it replaces, so Update animates the latest set.
     /// </summary>
     private void DisplayMessage(Boolean isPerfect)
     {
@@ -136,6 +130,7 @@ public class SmallCarCollider : MonoBehaviour {
         float x = this.GetGuiDisplayVector().x;
         float y = 0.4f;
         Car.score["score"] = (float)(Car.score["score"]) + 10;
+        this.DestroyLabels();
 
         num_three_xy.Set(x, y, this.z);
         this.threeNomalTexture = Instantiate(scroeGui[1], num_three_xy, transform.rotation) as GUITexture;
@@ -151,8 +146,8 @@ public class SmallCarCollider : MonoBehaviour {
         scroeGui[0].color = Color.yellow;
         this.zeroNomalTexture.transform.position = num_zero_xy;
 
-        // Gear bonus: adds Car.gear points and shows scroeGui[gear] in green. Both add signs are
-        // copies of the addGui_blue prefab.
+        // Gear bonus: adds Car.gear points and shows scroeGui[gear] in green, with a copy of the
+        // addGui_green prefab as its add sign.
         switch (Car.gear) {
             case 2: 
                     Car.score["score"] = (float)(Car.score["score"]) + 2;
@@ -163,7 +158,7 @@ public class SmallCarCollider : MonoBehaviour {
                     this.levelTexture.transform.position = levelVector3;
 
                     addVector3.Set(x, y - 0.05f, this.z);
-                    this.addGreenNomalTexture = Instantiate(addGui_blue, addVector3, transform.rotation) as GUITexture;
+                    this.addGreenNomalTexture = Instantiate(addGui_green, addVector3, transform.rotation) as GUITexture;
                     this.green_color = addGreenNomalTexture.color;
                     // Replaces the copied color, so the gear row's add sign fades as pure green.
                     this.green_color = Color.green;
@@ -178,7 +173,7 @@ public class SmallCarCollider : MonoBehaviour {
                     this.levelTexture.transform.position = levelVector3;
 
                     addVector3.Set(x, y - 0.05f, this.z);
-                    this.addGreenNomalTexture = Instantiate(addGui_blue, addVector3, transform.rotation) as GUITexture;
+                    this.addGreenNomalTexture = Instantiate(addGui_green, addVector3, transform.rotation) as GUITexture;
                     this.green_color = addGreenNomalTexture.color;
                     this.green_color = Color.green;
                     this.addGreenNomalTexture.transform.position = addVector3;
@@ -192,7 +187,7 @@ public class SmallCarCollider : MonoBehaviour {
                     this.levelTexture.transform.position = levelVector3;
 
                     addVector3.Set(x, y - 0.05f, this.z);
-                    this.addGreenNomalTexture = Instantiate(addGui_blue, addVector3, transform.rotation) as GUITexture;
+                    this.addGreenNomalTexture = Instantiate(addGui_green, addVector3, transform.rotation) as GUITexture;
                     this.green_color = addGreenNomalTexture.color;
                     this.green_color = Color.green;
                     this.addGreenNomalTexture.transform.position = addVector3;
@@ -206,7 +201,7 @@ public class SmallCarCollider : MonoBehaviour {
                     this.levelTexture.transform.position = levelVector3;
 
                     addVector3.Set(x, y - 0.05f, this.z);
-                    this.addGreenNomalTexture = Instantiate(addGui_blue, addVector3, transform.rotation) as GUITexture;
+                    this.addGreenNomalTexture = Instantiate(addGui_green, addVector3, transform.rotation) as GUITexture;
                     this.green_color = addGreenNomalTexture.color;
                     this.green_color = Color.green;
                     this.addGreenNomalTexture.transform.position = addVector3;
@@ -315,7 +310,8 @@ public class SmallCarCollider : MonoBehaviour {
 
     /// <summary>
     /// The first label's alpha gates the whole group. Once that alpha is no longer above 0, or the
-    /// label is null, nothing else moves or fades. Each row keeps its own color field and alpha.
+    /// label is null, nothing else moves or fades, and at alpha 0 or below the labels are destroyed.
+    /// Each row keeps its own color field and alpha.
     /// </summary>
     private void fadeout(GUITexture nomal1, GUITexture nomal2, GUITexture level, GUITexture additional,bool isBule, bool isGreen)
     {
@@ -372,6 +368,23 @@ public class SmallCarCollider : MonoBehaviour {
                     this.addVector3.Set(this.addGreenNomalTexture.transform.position.x, this.addGreenNomalTexture.transform.position.y + this.offsetY2, this.addGreenNomalTexture.transform.position.z);
                     this.addGreenNomalTexture.transform.position = this.addVector3;
                 }
+            } else
+            {
+                this.DestroyLabels();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Destroys the objects of the last pass's labels, not only their textures.
+    /// </summary>
+    private void DestroyLabels()
+    {
+        foreach (GUITexture label in new GUITexture[] { this.addTexture, this.levelTexture, this.zeroNomalTexture, this.threeNomalTexture, this.fiveNomalTexture, this.addBlueNomalTexture, this.addGreenNomalTexture })
+        {
+            if (label != null)
+            {
+                Destroy(label.gameObject);
             }
         }
     }
