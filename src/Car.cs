@@ -230,6 +230,8 @@ public class Car : MonoBehaviour
         if (CameraScript.isPause)
         {
             audio.Stop();
+            // Cleared so AudioControl starts the engine clip again on resume.
+            playSlow = playOiling1 = playOiling2 = false;
             return;
         }
         //游戏结束
@@ -342,6 +344,7 @@ public class Car : MonoBehaviour
         if (!Common.isMusic)
         {
             audio.Stop();
+            playSlow = playOiling1 = playOiling2 = false;
             return;
         }
         if (isCrash || CameraScript.isPause || CameraScript.isGameOver)

@@ -18,13 +18,14 @@ public class EffectSound : MonoBehaviour {
     {
         if (Common.isSound)
         {
-            // Every idle source plays the score clip, so several can sound at once.
+            // Only the first idle source plays the score clip; if all are busy, nothing plays.
             for (int i = 0; i < source.Length; i++)
             {
                 if (source[i].isPlaying == false)
                 {
                     source[i].clip = addScore;
                     source[i].Play();
+                    break;
                 }
             }
 		}

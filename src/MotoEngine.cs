@@ -86,22 +86,27 @@ public class MotoEngine : MonoBehaviour
     /// </summary>
     void AudioControl()
     {
-        // With sound off, playback is stopped every frame.
+        // With sound off, playback is stopped every frame, and the clip flags are cleared so the
+        // current clip starts again when sound comes back.
         if (!Common.isSound)
         {
             if (as_Control.isPlaying)
             {
                 as_Control.Stop();
             }
+            isSlow = isFast1 = isFast2 = isN2o = false;
 
             return;
         }
 
         if (Common.isControl)
         {
+            // Stopped while crashed, paused or over; the cleared flags restart the clip on resume.
             if (Common.isCrash || Common.isPause || Common.isGameOver)
             {
                 as_Control.Stop();
+                isSlow = isFast1 = isFast2 = isN2o = false;
+                return;
             }
 
             //播放未加速缓速声音
