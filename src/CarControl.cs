@@ -46,7 +46,7 @@ public class CarControl : MonoBehaviour {
 	private int produceCarCount;
 
 	private void Start(){
-        // Any gameRoad outside 0 to 3 leaves initCarY at its previous static value.
+        // Any gameRoad outside 0 to 4 leaves initCarY at its previous static value.
         switch (Common.gameRoad)
         {
             case 0:
@@ -59,6 +59,7 @@ public class CarControl : MonoBehaviour {
                 initCarY = 0.0f;
                 break;
             case 3:
+            case 4:
                 initCarY = 0.0f;
                 break;
         } 

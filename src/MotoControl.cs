@@ -665,10 +665,13 @@ public class MotoControl : MonoBehaviour
 
         //重置加速计时
         speedUpStartTime = 0f;
+        // Cleared before FireControl, so a crash in the speed strip shrinks the flames too.
+        isSpeedLineStatus = false;
 
         #region 关闭速度特效
         this.transform.FindChild("Guang").gameObject.SetActive(false);
         this.transform.FindChild("N2o").gameObject.SetActive(false);
+        speedUp.SetActive(false);
         #endregion
         //关闭喷火
         FireControl();
@@ -776,6 +779,10 @@ public class MotoControl : MonoBehaviour
             if (deltaX > 8f)
             {
                 deltaX = 8f;
+            }
+            else if (deltaX < -8f)
+            {
+                deltaX = -8f;
             }
 
             this.transform.GetComponent<Rigidbody>().velocity = new Vector3(deltaX, 0, currentSpeed);
