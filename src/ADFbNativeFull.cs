@@ -153,7 +153,7 @@ public class ADFbNativeFull : MonoBehaviour
         else
         {
             player.ShowNativeCount++;
-            bool _flag = false;
+            bool _giveReward = false;
 
             // A reward is guaranteed on the first and third show of the day; otherwise there is a
             // 20% chance, and nothing once the budget is spent.
@@ -162,13 +162,13 @@ public class ADFbNativeFull : MonoBehaviour
             }
             else if (player.ShowNativeCount == 1 || player.ShowNativeCount == 3)
             {
-                _flag = true;
+                _giveReward = true;
             } else if (Random.Range(0, 100) < 20)
             {
-                _flag = true;
+                _giveReward = true;
             }
 
-            if (_flag)
+            if (_giveReward)
             {
                 int _rewardCount;
                 // Random.Range with ints excludes the top, so this grants 50–99 coins; a budget of

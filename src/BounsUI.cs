@@ -13,7 +13,7 @@ public class BounsUI : MonoBehaviour {
 
     public Wanring tips;
 
-    private bool availability1 = false;          
+    private bool availability = false;          
     public int adIndex;
 
     private string key;
@@ -43,8 +43,8 @@ public class BounsUI : MonoBehaviour {
     void OnEnable() {  
         // Checked once when the dialog opens. An ad that loads later will not enable the button
         // until the dialog is reopened.
-        availability1=Vungle.isAdvertAvailable();
-        if (availability1 == true)
+        availability=Vungle.isAdvertAvailable();
+        if (availability == true)
         {
             gameObject.transform.FindChild("Dialog").FindChild("GetBouns").GetComponent<UIButton>().isEnabled = true;
         }
@@ -62,7 +62,7 @@ public class BounsUI : MonoBehaviour {
             case "GetBouns":
                 
                 // Uses the availability captured in OnEnable, not a fresh check.
-                if (availability1 == true)
+                if (availability == true)
                 {                   
                     Vungle.playAdWithOptions(options);
                 }

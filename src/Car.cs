@@ -301,25 +301,25 @@ public class Car : MonoBehaviour
                 case 0:
                     // Score grows by speed × gear × a per-motor factor each second, so a gear of 0
                     // adds nothing.
-                    score["score"] = (float)score["score"] + (currentSpeed * (float)gear * 1.5f * UnityEngine.Time.deltaTime);
+                    score["score"] = (float)score["score"] + (currentSpeed * gear * 1.5f * UnityEngine.Time.deltaTime);
                     break;
                 case 1:
-                    score["score"] = (float)score["score"] + (currentSpeed * (float)gear * 1.65f * UnityEngine.Time.deltaTime);
+                    score["score"] = (float)score["score"] + (currentSpeed * gear * 1.65f * UnityEngine.Time.deltaTime);
                     break;
                 case 2:
-                    score["score"] = (float)score["score"] + (currentSpeed * (float)gear * 1.8f * UnityEngine.Time.deltaTime);
+                    score["score"] = (float)score["score"] + (currentSpeed * gear * 1.8f * UnityEngine.Time.deltaTime);
                     break;
                 case 3:
-                    score["score"] = (float)score["score"] + (currentSpeed * (float)gear * 1.95f * UnityEngine.Time.deltaTime);
+                    score["score"] = (float)score["score"] + (currentSpeed * gear * 1.95f * UnityEngine.Time.deltaTime);
                     break;
                 case 4:
-                    score["score"] = (float)score["score"] + (currentSpeed * (float)gear * 2.1f * UnityEngine.Time.deltaTime);
+                    score["score"] = (float)score["score"] + (currentSpeed * gear * 2.1f * UnityEngine.Time.deltaTime);
                     break;
                 case 5:
-                    score["score"] = (float)score["score"] + (currentSpeed * (float)gear * 2.175f * UnityEngine.Time.deltaTime);
+                    score["score"] = (float)score["score"] + (currentSpeed * gear * 2.175f * UnityEngine.Time.deltaTime);
                     break;
                 case 6:
-                    score["score"] = (float)score["score"] + (currentSpeed * (float)gear * 2.25f * UnityEngine.Time.deltaTime);
+                    score["score"] = (float)score["score"] + (currentSpeed * gear * 2.25f * UnityEngine.Time.deltaTime);
                     break;
             }
             if (Time.time - milesTime > 1)
@@ -1058,36 +1058,36 @@ public class Car : MonoBehaviour
     int GetProduceCarCount()
     {
         int retValue = 0;
-        int temp = IntoHole.gameLevel;
+        int gameLevel = IntoHole.gameLevel;
         // Range with ints leaves out the top: levels 2 to 6 give 1 to the level number of cars,
         // and level 1 always gives 1.
-        int maxCount = temp + 1;
+        int maxCount = gameLevel + 1;
         
-        if (temp == 1)
+        if (gameLevel == 1)
         {
             retValue = 1;
         }
-        else if (temp == 2)
+        else if (gameLevel == 2)
         {
             retValue = UnityEngine.Random.Range(1, maxCount);
         }
-        else if (temp == 3)
+        else if (gameLevel == 3)
         {
             retValue = UnityEngine.Random.Range(1, maxCount);
         }
-        else if (temp == 4)
+        else if (gameLevel == 4)
         {
             retValue = UnityEngine.Random.Range(1, maxCount);
         }
-        else if (temp == 5)
+        else if (gameLevel == 5)
         {
             retValue = UnityEngine.Random.Range(1, maxCount);
         }
-        else if (temp == 6)
+        else if (gameLevel == 6)
         {
             retValue = UnityEngine.Random.Range(1, maxCount);
         }
-        else if ((temp % 2) == 0)
+        else if ((gameLevel % 2) == 0)
         {
             // Above level 6, even levels give 1 to 7 cars and odd levels 1 to 5.
             retValue = UnityEngine.Random.Range(1, (6+2));
@@ -1102,51 +1102,49 @@ public class Car : MonoBehaviour
     int GetRoadway()
     {
         // Gives lane 1, 2 or 3, used as an index of carStandardPostionX minus 1.
-        int retValue = UnityEngine.Random.Range(1, 4);
-        return retValue;
+        return UnityEngine.Random.Range(1, 4);
     }
     //获取出现车辆颜色
     int GetCarColor()
     {
         // Gives colour 1 to 5.
-        int retValue = UnityEngine.Random.Range(1, 6);
-        return retValue;
+        return UnityEngine.Random.Range(1, 6);
     }
     //是否是转向的车辆
     bool GetCarBehavior()
     {
         bool retValue = false;
         int temp = 0;
-        int temp2 = IntoHole.gameLevel;
+        int gameLevel = IntoHole.gameLevel;
         int minValue = 5;
         // Values run from 1 to 4 + level and turning needs 5 or more, so the turn chance is
         // level/(level+4): 1/5 at level 1, 6/10 at level 6.
-        int maxValue = minValue + temp2;
-        if (temp2 == 1)
+        int maxValue = minValue + gameLevel;
+        if (gameLevel == 1)
         {
             temp = UnityEngine.Random.Range(1, maxValue);
         }
-        else if (temp2 == 2)
+        else if (gameLevel == 2)
         {
             temp = UnityEngine.Random.Range(1, maxValue);
         }
-        else if (temp2 == 3)
+        else if (gameLevel == 3)
         {
             temp = UnityEngine.Random.Range(1, maxValue);
         }
-        else if (temp2 == 4)
+        else if (gameLevel == 4)
         {
             temp = UnityEngine.Random.Range(1, maxValue);
         }
-        else if (temp2 == 5)
+        else if (gameLevel == 5)
         {
             temp = UnityEngine.Random.Range(1, maxValue);
         }
-        else if (temp2 == 6)
+        else if (gameLevel == 6)
         {
             temp = UnityEngine.Random.Range(1, maxValue);
         }
-        else if (temp2 % 2 == 0)
+        else if (gameLevel % 2 == 0)
         {
             // Above level 6 the chance is 3/7 on even levels and 6/10 on odd levels.
             temp = UnityEngine.Random.Range(1, minValue + 3);
@@ -1165,8 +1163,7 @@ public class Car : MonoBehaviour
     int GetTurnLeftOrRight()
     {
         // Gives 0 or 1.
-        int tempValue = UnityEngine.Random.Range(0, 2);
-        return tempValue;
+        return UnityEngine.Random.Range(0, 2);
     }
     //获取出现车辆的大小
     int GetCarSize()

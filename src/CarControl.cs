@@ -306,17 +306,17 @@ public class CarControl : MonoBehaviour {
 	/// </summary>
 	private Vector3 GetCarPostion(CarAI current, bool isFirstCar){
 		Vector3 result;
-		GameObject obj = GetObstaclesOfMaxZ();
-		if(obj == null){
+		GameObject maxZObst = GetObstaclesOfMaxZ();
+		if(maxZObst == null){
 			result = new Vector3(carStandardPostionX[current.roadway - 1], initCarY, 
 			                     MotoControl.currentPostion.z + carDistanceForMoto);
 		} else {
-			CarAI carAi = obj.GetComponent<CarAI>();
+			CarAI carAi = maxZObst.GetComponent<CarAI>();
 			float z = 0f;
 			// Example: a size-3 car ahead and a size-1 car give 7 + 2 = 9 as the minimum gap.
 			float standardDistance = carLength[carAi.size - 1] + carLength[current.size - 1];
 			if(carAi.roadway == current.roadway){
-				z = obj.transform.position.z + GetCarDistanceShift(true, isFirstCar, standardDistance);
+				z = maxZObst.transform.position.z + GetCarDistanceShift(true, isFirstCar, standardDistance);
 				// Clamp so a car never appears within 70 units of the rider, whether or not it
 				// shares a lane.
 				if(z - MotoControl.currentPostion.z < carDistanceForMoto){
@@ -324,7 +324,7 @@ public class CarControl : MonoBehaviour {
 				}
 				result = new Vector3(carStandardPostionX[current.roadway - 1], initCarY, z);
 			} else {
-				z = obj.transform.position.z + GetCarDistanceShift(false, isFirstCar, standardDistance);
+				z = maxZObst.transform.position.z + GetCarDistanceShift(false, isFirstCar, standardDistance);
 				if(z - MotoControl.currentPostion.z < carDistanceForMoto){
 					z = MotoControl.currentPostion.z + carDistanceForMoto;
 				}
@@ -473,11 +473,11 @@ public class CarControl : MonoBehaviour {
 		CarAI carAI;
 		Transform car = null;
 		if(cars != null && cars.Length > 0){
-			foreach(GameObject obj in cars){
-				if(obj.GetComponent<CarAI>()){
-					carAI = obj.GetComponent<CarAI>();
+			foreach(GameObject carObject in cars){
+				if(carObject.GetComponent<CarAI>()){
+					carAI = carObject.GetComponent<CarAI>();
 					if(carAI.size == carSize && carAI.isEnable == false){
-						car = obj.transform;
+						car = carObject.transform;
 						car.rotation = initRoation;
 						carAI.turnCompleted = false;
 						carAI.changeMaterialsFinished = false;

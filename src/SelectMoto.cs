@@ -65,7 +65,7 @@ public class SelectMoto : MonoBehaviour {
 	/// True means the shown bike may be chosen. The switch at the end of OnGUI sets it, so the
 	/// select button and the exit paths use the value from the previous OnGUI pass.
 	/// </summary>
-	private bool islock=true;
+	private bool isUnlocked=true;
 	/// <summary>
 	/// Index i here belongs to bike i+1, which is why every lookup uses selectMotor-1. Both arrays
 	/// must stay at motor.Length-1 entries, in the same order.
@@ -126,7 +126,7 @@ public class SelectMoto : MonoBehaviour {
 				}
 				// The choice is only saved when the shown bike is unlocked, so backing out from a
 				// locked bike keeps the earlier saved one.
-				if(islock){
+				if(isUnlocked){
 					Common.currentMotor=selectMotor;
 					dataHandler.saveCurrentMotor(selectMotor);
 				}
@@ -218,7 +218,7 @@ public class SelectMoto : MonoBehaviour {
 					playMusic.SendMessage("PlayMusic","homepage");
 				}
 				
-				if(islock){
+				if(isUnlocked){
 					Common.currentMotor=selectMotor;
 					dataHandler.saveCurrentMotor(selectMotor);
 				}
@@ -234,7 +234,7 @@ public class SelectMoto : MonoBehaviour {
 			GUI.DrawTexture(nextRect,next);
 			GUI.DrawTexture(backBtnRect,backBtn);
 		}
-		if(islock){
+		if(isUnlocked){
 			if(!motor[selectMotor].animation.IsPlaying("right_out") && !motor[selectMotor].animation.IsPlaying("left_out") && !motor[selectMotor].animation.IsPlaying("left_in") && !motor[selectMotor].animation.IsPlaying("right_in"))
 			{
 				if(GUI.Button(selectBtnRect,"","select")){
@@ -263,20 +263,20 @@ public class SelectMoto : MonoBehaviour {
 		}else{
 			GUI.DrawTexture(selectBtnRect,selectBtn);
 		}
-		// Each case draws the description panel and recomputes islock for the shown bike. The
+		// Each case draws the description panel and recomputes isUnlocked for the shown bike. The
 		// cases differ only in the bonus percentage text.
 		switch(selectMotor){
 			// The first bike needs no unlock check and shows the logo instead of a description.
-			case 0:GUI.DrawTexture(aelogoRect,aelogo);islock=true;
+			case 0:GUI.DrawTexture(aelogoRect,aelogo);isUnlocked=true;
 			break;
 			case 1:
 			GUI.DrawTexture(motoDescBgRect,motoDescBg);
 			// A bike unlocks if either condition holds. playTime is divided by 3600 before the
 			// miles compare, so for bike 1 a playTime of 108000 gives 30 and meets the threshold.
 			if(Common.highScore>=unlockScores[selectMotor-1] || Common.playTime/3600f>=unlockmiles[selectMotor-1] || isTest){
-					islock=true;
+					isUnlocked=true;
 				}else{
-					islock=false;
+					isUnlocked=false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
 			// The label style and tab indents depend on screen size. Tall screens at least 720
@@ -302,9 +302,9 @@ public class SelectMoto : MonoBehaviour {
 			case 2:
 			GUI.DrawTexture(motoDescBgRect,motoDescBg);
 			if(Common.highScore>=unlockScores[selectMotor-1] || Common.playTime/3600f>=unlockmiles[selectMotor-1] || isTest){
-					islock=true;
+					isUnlocked=true;
 				}else{
-					islock=false;
+					isUnlocked=false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
 			if(Screen.width>=720 && Screen.height>1200){
@@ -327,9 +327,9 @@ public class SelectMoto : MonoBehaviour {
 			case 3:
 			GUI.DrawTexture(motoDescBgRect,motoDescBg);
 			if(Common.highScore>=unlockScores[selectMotor-1] || Common.playTime/3600f>=unlockmiles[selectMotor-1] || isTest){
-					islock=true;
+					isUnlocked=true;
 				}else{
-					islock=false;
+					isUnlocked=false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
 			if(Screen.width>=720 && Screen.height>1200){
@@ -352,9 +352,9 @@ public class SelectMoto : MonoBehaviour {
 			case 4:
 			GUI.DrawTexture(motoDescBgRect,motoDescBg);
 			if(Common.highScore>=unlockScores[selectMotor-1] || Common.playTime/3600f>=unlockmiles[selectMotor-1] || isTest){
-					islock=true;
+					isUnlocked=true;
 				}else{
-					islock=false;
+					isUnlocked=false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
 			if(Screen.width>=720 && Screen.height>1200){
@@ -377,9 +377,9 @@ public class SelectMoto : MonoBehaviour {
 			case 5:
 			GUI.DrawTexture(motoDescBgRect,motoDescBg);
 			if(Common.highScore>=unlockScores[selectMotor-1] || Common.playTime/3600f>=unlockmiles[selectMotor-1] || isTest){
-					islock=true;
+					isUnlocked=true;
 				}else{
-					islock=false;
+					isUnlocked=false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
 			if(Screen.width>=720 && Screen.height>1200){
@@ -402,9 +402,9 @@ public class SelectMoto : MonoBehaviour {
 			case 6:
 			GUI.DrawTexture(motoDescBgRect,motoDescBg);
 			if(Common.highScore>=unlockScores[selectMotor-1] || Common.playTime/3600f>=unlockmiles[selectMotor-1] || isTest){
-					islock=true;
+					isUnlocked=true;
 				}else{
-					islock=false;
+					isUnlocked=false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
 			if(Screen.width>=720 && Screen.height>1200){

@@ -38,7 +38,7 @@ public class SelectRoad : MonoBehaviour {
 	/// True means the centred road may be started. It holds the value from the latest OnGUI pass,
 	/// and the back-key path in Update reads it.
 	/// </summary>
-	bool islock = true;
+	bool isUnlocked = true;
 	/// <summary>
 	/// Indexed by selectRoad - 1, so entry 0 belongs to road 1 and entry 3 to road 4. Roads 0 and 5
 	/// never read these arrays.
@@ -145,7 +145,7 @@ public class SelectRoad : MonoBehaviour {
 				}
 			// The road is saved on leaving only when it is not the feedback card and the last
 			// drawn pass showed it as selectable. Otherwise the previous saved road stays.
-			if(selectRoad<road.Length-1 && islock){
+			if(selectRoad<road.Length-1 && isUnlocked){
 				Common.gameRoad = selectRoad;
 				dataHandler.saveCurrentRoad(selectRoad);
 			}
@@ -165,7 +165,7 @@ public class SelectRoad : MonoBehaviour {
 			if(Common.isMusic){
 			playMusic.SendMessage("PlayMusic","homepage");
 				}
-			if(selectRoad<road.Length-1 && islock){
+			if(selectRoad<road.Length-1 && isUnlocked){
 				Common.gameRoad = selectRoad;
 				dataHandler.saveCurrentRoad(selectRoad);
 			}
@@ -175,8 +175,8 @@ public class SelectRoad : MonoBehaviour {
 		//display road button
 		switch (selectRoad){
 			//first road description
-			case 0: islock = true;
-				   if(islock){
+			case 0: isUnlocked = true;
+				   if(isUnlocked){
 					if(GUI.Button(selectBtnRect,"","select")){
 						DataTrack.CloseTrack();
 						DataTrack.TrackView("PlayPage");
@@ -201,12 +201,12 @@ public class SelectRoad : MonoBehaviour {
 				// Either threshold unlocks the road, as does SelectMoto.isTest. For road 1, a best
 				// score of 18000 or 50 miles is enough.
 				if(Common.highScore>=unlockScores[selectRoad-1] || Common.playTime/3600f >= unlockmiles[selectRoad-1] || SelectMoto.isTest){
-					islock = true;	
+					isUnlocked = true;	
 				}else{
-					islock = false;
+					isUnlocked = false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
-				if(islock){
+				if(isUnlocked){
 					if(GUI.Button(selectBtnRect,"","select")){
 						DataTrack.CloseTrack();
 						DataTrack.TrackView("PlayPage");
@@ -234,12 +234,12 @@ public class SelectRoad : MonoBehaviour {
 			case 2:
 				GUI.DrawTexture(roadDescRect,roadDescBg);
 				if(Common.highScore>=unlockScores[selectRoad-1] || Common.playTime/3600f >= unlockmiles[selectRoad-1] || SelectMoto.isTest){
-					islock = true;	
+					isUnlocked = true;	
 				}else{
-					islock = false;
+					isUnlocked = false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
-				if(islock){
+				if(isUnlocked){
 					if(GUI.Button(selectBtnRect,"","select")){
 						DataTrack.CloseTrack();
 						DataTrack.TrackView("PlayPage");
@@ -264,12 +264,12 @@ public class SelectRoad : MonoBehaviour {
 			case 3:
 				GUI.DrawTexture(roadDescRect,roadDescBg);
 				if(Common.highScore>=unlockScores[selectRoad-1] || Common.playTime/3600f >= unlockmiles[selectRoad-1] || SelectMoto.isTest){
-					islock = true;	
+					isUnlocked = true;	
 				}else{
-					islock = false;
+					isUnlocked = false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
-				if(islock){
+				if(isUnlocked){
 					if(GUI.Button(selectBtnRect,"","select")){
 						DataTrack.CloseTrack();
 						DataTrack.TrackView("PlayPage");
@@ -294,12 +294,12 @@ public class SelectRoad : MonoBehaviour {
 			case 4:
 				GUI.DrawTexture(roadDescRect,roadDescBg);
 				if(Common.highScore>=unlockScores[selectRoad-1] || Common.playTime/3600f >= unlockmiles[selectRoad-1] || SelectMoto.isTest){
-					islock = true;	
+					isUnlocked = true;	
 				}else{
-					islock = false;
+					isUnlocked = false;
 					GUI.DrawTexture(lockBtnRect,lockBtn);
 				}
-				if(islock){
+				if(isUnlocked){
 					if(GUI.Button(selectBtnRect,"","select")){
 						DataTrack.CloseTrack();
 						DataTrack.TrackView("PlayPage");
@@ -323,8 +323,8 @@ public class SelectRoad : MonoBehaviour {
 			//provide feedback
 			case 5:
 				// The feedback card has no road to lock, so it is marked selectable. This lets the
-				// back key's islock test depend only on the index check.
-				islock = true;
+				// back key's isUnlocked test depend only on the index check.
+				isUnlocked = true;
 				GUI.DrawTexture(roadDescRect,roadDescBg);
 				if(Screen.width >=720 && Screen.height >1200 ){
 					GUI.Label(roadDescTextRect, "\n\n\n\tWe appreciate any feedback,\n\n\n\tplease contact us by email.", roaddesc_1280);

@@ -283,10 +283,10 @@ public class SmallCarCollider : MonoBehaviour {
         Vector2 vector2 = new Vector2();
         // WorldToScreenPoint gives pixels. Dividing by the screen size maps them to the 0..1
         // fractions a GUITexture position uses. Example: x 480 on a 960-wide screen gives 0.5.
-        Vector3 vector3 = Camera.mainCamera.WorldToScreenPoint(this.transform.position);
+        Vector3 screenPos = Camera.mainCamera.WorldToScreenPoint(this.transform.position);
 
-        vector2.x = vector3.x / Screen.width;
-        vector2.y = vector3.y / Screen.height;
+        vector2.x = screenPos.x / Screen.width;
+        vector2.y = screenPos.y / Screen.height;
 
         return vector2;
     }
