@@ -323,8 +323,8 @@ public class CameraScript : MonoBehaviour {
 			if(GUI.Button(resumeRect,string.Empty,"resumeBtn")){
 				isPause = false;
 				Time.timeScale = 1;
-				// -1 keeps the screen from sleeping while racing.
-				Screen.sleepTimeout = -1;
+				// The screen never sleeps while racing.
+				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			}
 			if(GUI.Button(menuRect,string.Empty,"menuBtn")){
 				Time.timeScale = 1;

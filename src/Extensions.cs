@@ -162,15 +162,13 @@ public static class Extensions
     public static string UTF8ByteArrayToString(this byte[] characters)
     {
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
-        string s = encoding.GetString(characters, 0, characters.Length);
-        return s;
+        return encoding.GetString(characters, 0, characters.Length);
     }
 
     public static byte[] StringToUTF8ByteArray(this string pXmlString)
     {
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
-        byte[] b = encoding.GetBytes(pXmlString);
-        return b;
+        return encoding.GetBytes(pXmlString);
     }
 
     public static double ToUnixTimestamp(this DateTime d)

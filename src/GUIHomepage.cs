@@ -740,16 +740,14 @@ public class GUIHomepage : MonoBehaviour {
             string iconFile = GetRecommandIconPath(fieldModel.name, "");
             if (iconFile != null && File.Exists(iconFile))
             {
-                string file = iconFile;
                 // The size given here is replaced by the real image size when LoadImage decodes
                 // the file.
-                recommandIcon1 = LoadLocalRGBA32Image(file, 165, 225);
+                recommandIcon1 = LoadLocalRGBA32Image(iconFile, 165, 225);
             }
             string icon2File = GetRecommandIconPath(fieldModel.name, "2");
             if (icon2File != null && File.Exists(icon2File))
             {
-                string file = icon2File;
-                recommandIcon2 = LoadLocalRGBA32Image(file, 346, 200);
+                recommandIcon2 = LoadLocalRGBA32Image(icon2File, 346, 200);
             }
         }
         yield return new WaitForSeconds(0.5f);

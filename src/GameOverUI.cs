@@ -71,8 +71,8 @@ public class GameOverUI : MonoBehaviour
             
         // The starting fill is the experience already stored for this level. The other value is
         // this run's gain, still left to animate.
-        tempProgressBarValue = (float)player.playerTotalExp / (float)needExp;
-        tempProgressBarTotalValue = (float)player.playerExp / (float)needExp;
+        tempProgressBarValue = (float)player.playerTotalExp / needExp;
+        tempProgressBarTotalValue = (float)player.playerExp / needExp;
         pb.value = tempProgressBarValue;
         
         // At the level cap of 20 there is nothing to animate, and the bar is shown full.
@@ -187,7 +187,7 @@ public class GameOverUI : MonoBehaviour
                 print("player.playerLevel:==>" + player.playerLevel);
                 playerLv.text = "lv." + player.playerLevel;
                 needExp = DataSupport.lvUpExp(player.playerLevel);
-                tempProgressBarTotalValue = (float)player.playerExp / (float)needExp;
+                tempProgressBarTotalValue = (float)player.playerExp / needExp;
                 player.playerTotalExp = 0;
                 pb.value = 0;
                 tempProgressBarValue = 0;

@@ -100,8 +100,8 @@ public class HomePageUI : MonoBehaviour {
         // isSetting, so the first clicks are blocked.
         CheckFestiva();
 
-        // A value of -1 keeps the screen from dimming or sleeping.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen from dimming or sleeping.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         DataManger.GetInstance().GetPlayerInfo();
 

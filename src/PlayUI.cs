@@ -136,7 +136,7 @@ public class PlayUI : MonoBehaviour {
         {
             // Score grows with speed × gear × multiplier per second. For example, 30 m/s in gear 3
             // with a multiplier of 1.5 adds 135 per second.
-            player.score = (float)player.score + Time.deltaTime*MotoControl.currentSpeed*MotoControl.gear * scoreBouns;
+            player.score = player.score + Time.deltaTime*MotoControl.currentSpeed*MotoControl.gear * scoreBouns;
             score.text = player.score.ToString("000000");
             // Maps the speed range onto 12 steps of 15 degrees, so 0–180 degrees of gauge travel.
             // Halfway between minSpeed and maxSpeed gives 90.
@@ -285,7 +285,7 @@ public class PlayUI : MonoBehaviour {
     }
     public void AddScore(int score)
     {
-        player.score = (float)player.score + score;
+        player.score = player.score + score;
     }
     public void AddCoins(int coins)
     {

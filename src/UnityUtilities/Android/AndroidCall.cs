@@ -26,9 +26,7 @@ namespace UnityUtilities.Android
 
                 // Disposing jo only releases the C# reference to the activity, not the activity
                 // itself.
-                ReturnType jr = jo.Call<ReturnType>(methodName, args);
-
-                return jr;
+                return jo.Call<ReturnType>(methodName, args);
             }
         }
 
@@ -74,9 +72,7 @@ namespace UnityUtilities.Android
 
             using (AndroidJavaClass jc = new AndroidJavaClass(className))
             {
-                ReturnType jr = jc.CallStatic<ReturnType>(methodName, args);
-
-                return jr;
+                return jc.CallStatic<ReturnType>(methodName, args);
             }
         }
 

@@ -34,7 +34,7 @@ namespace UnityUtilities.Android
                 // delay is given in seconds and Java receives milliseconds. The colour is packed
                 // as 0xRRGGBB, for example r=255, g=128, b=0 gives 16744448. The message is passed
                 // twice.
-                _androidNativeNotification.Call("SetNotification", id, unityClass, delay * (long)1000, title, message, message, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "app_icon", bgColor.r * 65536 + bgColor.g * 256 + bgColor.b);
+                _androidNativeNotification.Call("SetNotification", id, unityClass, delay * 1000, title, message, message, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "app_icon", bgColor.r * 65536 + bgColor.g * 256 + bgColor.b);
             }
         }
 
@@ -43,7 +43,7 @@ namespace UnityUtilities.Android
             if (initContext())
             {
                 // timeout is also converted from seconds to milliseconds.
-                _androidNativeNotification.Call("SetRepeatingNotification", id, unityClass, delay * (long)1000, title, message, message, timeout * (long)1000, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "app_icon", bgColor.r * 65536 + bgColor.g * 256 + bgColor.b);
+                _androidNativeNotification.Call("SetRepeatingNotification", id, unityClass, delay * 1000, title, message, message, timeout * 1000, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "app_icon", bgColor.r * 65536 + bgColor.g * 256 + bgColor.b);
             }
         }
 
